@@ -1,0 +1,27 @@
+namespace Intuit.Spc.Foundations.Portability.Collections
+{
+    /// <summary>
+    /// Two values held together.
+    /// </summary>
+    public class SpcfPair<K, V>
+    {
+        private readonly K mKeyItem;
+        private readonly V mValueItem;
+
+        public SpcfPair(K keyItem, V valueItem)
+        {
+            mKeyItem = keyItem;
+            mValueItem = valueItem;
+        }
+
+        public K KeyItem
+        {
+            get { return mKeyItem; }
+        }
+
+        public V ValueItem
+        {
+            get { return mValueItem; }
+        }
+    }
+}

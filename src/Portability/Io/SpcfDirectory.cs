@@ -1,0 +1,31 @@
+namespace Intuit.Spc.Foundations.Portability.Io
+{
+    /// <summary>
+    /// A folder on disk.
+    /// </summary>
+    public class SpcfDirectory
+    {
+        private readonly string mPath;
+
+        private SpcfDirectory(string path)
+        {
+            mPath = path;
+        }
+
+        /// <summary>
+        /// Creates the folder, and those above it, when missing.
+        /// </summary>
+        public static SpcfDirectory CreateDirectory(string path)
+        {
+            return new SpcfDirectory(System.IO.Directory.CreateDirectory(path).FullName);
+        }
+
+        /// <summary>
+        /// The full path.
+        /// </summary>
+        public string Path
+        {
+            get { return mPath; }
+        }
+    }
+}

@@ -1,0 +1,52 @@
+using System.IO;
+using System.Text;
+
+namespace Intuit.Spc.Foundations.Portability.Io
+{
+    /// <summary>
+    /// A reader of text.
+    /// </summary>
+    public class SpcfReader
+    {
+        private readonly TextReader mTextReader;
+
+        protected SpcfReader(TextReader textReader)
+        {
+            mTextReader = textReader;
+        }
+
+        /// <summary>
+        /// Reads the stream as UTF-8 text.
+        /// </summary>
+        public static SpcfReader CreateInstance(SpcfMemoryStream stream)
+        {
+            return new SpcfReader(new StreamReader(stream, Encoding.UTF8));
+        }
+
+        internal TextReader TextReader
+        {
+            get { return mTextReader; }
+        }
+    }
+
+    /// <summary>
+    /// A reader of the text of a string.
+    /// </summary>
+    public class SpcfStringReader : SpcfReader
+    {
+        private SpcfStringReader(string text) : base(new StringReader(text)) { }
+
+        public static SpcfStringReader CreateInstance(string text)
+        {
+            return new SpcfStringReader(text);
+        }
+    }
+
+    /// <summary>
+    /// A stream over bytes in memory.
+    /// </summary>
+    public class SpcfMemoryStream : MemoryStream
+    {
+        public SpcfMemoryStream(byte[] buffer) : base(buffer) { }
+    }
+}

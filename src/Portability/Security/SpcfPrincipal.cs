@@ -1,0 +1,100 @@
+using System;
+using Intuit.Spc.Foundations.Portability.Collections;
+
+namespace Intuit.Spc.Foundations.Portability.Security
+{
+    /// <summary>
+    /// The user on whose behalf the current thread works: an id, a name, roles and a realm.
+    /// </summary>
+    public class SpcfPrincipal
+    {
+        [ThreadStatic]
+        private static SpcfPrincipal sCurrent;
+
+        private readonly string mId;
+        private readonly string mName;
+        private readonly SpcfList<SpcfRole> mRoles;
+        private readonly SpcfRealm mCurrentRealm;
+
+        public SpcfPrincipal(string id, string name, SpcfList<SpcfRole> roles, SpcfRealm currentRealm)
+        {
+            mId = id;
+            mName = name;
+            mRoles = roles;
+            mCurrentRealm = currentRealm;
+        }
+
+        /// <summary>
+        /// The principal of the current thread; null until one is set.
+        /// </summary>
+        public static SpcfPrincipal Current
+        {
+            get { return sCurrent; }
+            set { sCurrent = value; }
+        }
+
+        public string Id
+        {
+            get { return mId; }
+        }
+
+        public string Name
+        {
+            get { return mName; }
+        }
+
+        public SpcfList<SpcfRole> Roles
+        {
+            get { return mRoles; }
+        }
+
+        public SpcfRealm CurrentRealm
+        {
+            get { return mCurrentRealm; }
+        }
+
+        /// <summary>
+        /// A principal is authenticated when it carries an id.
+        /// </summary>
+        public bool IsAuthenticated()
+        {
+            return !string.IsNullOrEmpty(mId);
+        }
+    }
+
+    /// <summary>
+    /// A role that a principal holds.
+    /// </summary>
+    public class SpcfRole
+    {
+        private readonly string mName;
+
+        public SpcfRole(string name)
+        {
+            mName = name;
+        }
+
+        public string Name
+        {
+            get { return mName; }
+        }
+    }
+
+    /// <summary>
+    /// A realm that a principal works in.
+    /// </summary>
+    public class SpcfRealm
+    {
+        private readonly string mRealmId;
+
+        public SpcfRealm(string realmId)
+        {
+            mRealmId = realmId;
+        }
+
+        public string RealmId
+        {
+            get { return mRealmId; }
+        }
+    }
+}

@@ -1,0 +1,18 @@
+namespace Intuit.Spc.Foundations.Portability
+{
+    /// <summary>
+    /// Base of the enumerations whose members are told apart by a numeric id.
+    /// </summary>
+    public abstract class SpcfIdentifierEnum
+    {
+        /// <summary>
+        /// The id of this member.
+        /// </summary>
+        protected readonly int mId;
+
+        protected SpcfIdentifierEnum(int id)
+        {
+            mId = id;
+        }
+    }
+}

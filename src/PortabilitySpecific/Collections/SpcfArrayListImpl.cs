@@ -1,0 +1,103 @@
+using System.Collections;
+using System.Collections.Generic;
+using Intuit.Spc.Foundations.Portability.Collections;
+
+namespace Intuit.Spc.Foundations.PortabilitySpecific.Collections
+{
+    /// <summary>
+    /// <see cref="SpcfArrayList{T}"/> over a .NET list.
+    /// </summary>
+    public class SpcfArrayListImpl<T> : SpcfArrayList<T>
+    {
+        private readonly List<T> mItems;
+
+        public SpcfArrayListImpl()
+        {
+            mItems = new List<T>();
+        }
+
+        public SpcfArrayListImpl(int capacity)
+        {
+            mItems = new List<T>(capacity);
+        }
+
+        public void Add(T item)
+        {
+            mItems.Add(item);
+        }
+
+        public bool Contains(T item)
+        {
+            return mItems.Contains(item);
+        }
+
+        public int Size
+        {
+            get { return mItems.Count; }
+        }
+
+        /// <summary>
+        /// Walks the live list, not a copy.
+        /// </summary>
+        public ISpcfIterator<T> Iterator
+        {
+            get { return new SpcfListIterator<T>(mItems); }
+        }
+
+        public T GetItem(int index)
+        {
+            return mItems[index];
+        }
+
+        public void Remove(T item)
+        {
+            mItems.Remove(item);
+        }
+
+        public void Clear()
+        {
+            mItems.Clear();
+        }
+
+        public SpcfArrayList<T> Clone()
+        {
+            SpcfArrayListImpl<T> clone = new SpcfArrayListImpl<T>(mItems.Count);
+            clone.mItems.AddRange(mItems);
+            return clone;
+        }
+
+        public IEnumerator<T> GetEnumerator()
+        {
+            return mItems.GetEnumerator();
+        }
+
+        IEnumerator IEnumerable.GetEnumerator()
+        {
+            return mItems.GetEnumerator();
+        }
+    }
+
+    /// <summary>
+    /// Walks a .NET list by index.
+    /// </summary>
+    internal class SpcfListIterator<T> : ISpcfIterator<T>
+    {
+        private readonly IList<T> mItems;
+        private int mNext;
+
+        internal SpcfListIterator(IList<T> items)
+        {
+            mItems = items;
+        }
+
+        public bool HasNext()
+        {
+            return mNext < mItems.Count;
+        }
+
+        public T Next()
+        {
+            return mItems[mNext++];
+        }
+    }
+}

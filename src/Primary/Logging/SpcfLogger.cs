@@ -1,0 +1,49 @@
+using System;
+using Intuit.Spc.Foundations.ComponentSpecific.AuditLog;
+using log4net;
+
+namespace Intuit.Spc.Foundations.Primary.Logging
+{
+    /// <summary>
+    /// Writes messages to one log4net logger.
+    /// </summary>
+    public class SpcfLogger
+    {
+        private readonly ILog mLog;
+
+        internal SpcfLogger(ILog log)
+        {
+            mLog = log;
+        }
+
+        public void Debug(string message)
+        {
+            mLog.Debug(message);
+        }
+
+        public void Info(string message)
+        {
+            mLog.Info(message);
+        }
+
+        public void Error(string message)
+        {
+            mLog.Error(message);
+        }
+
+        public void Error(string message, Exception exception)
+        {
+            mLog.Error(message, exception);
+        }
+
+        public void Fatal(string message)
+        {
+            mLog.Fatal(message);
+        }
+
+        public void Log(SpcfLevel level, string message)
+        {
+            mLog.Logger.Log(typeof(SpcfLogger), SpcfAuditLogDestination.ConvertLevel(level), message, null);
+        }
+    }
+}

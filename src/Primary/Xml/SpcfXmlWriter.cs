@@ -1,0 +1,57 @@
+using System.Xml;
+using Intuit.Spc.Foundations.Portability;
+
+namespace Intuit.Spc.Foundations.Primary.Xml
+{
+    /// <summary>
+    /// Writes XML into a string builder, with the settings that hold when writing starts.
+    /// </summary>
+    public class SpcfXmlWriter
+    {
+        private readonly SpcfStringBuilder mTarget;
+        private readonly SpcfXmlWriterSettings mSettings = new SpcfXmlWriterSettings();
+
+        private SpcfXmlWriter(SpcfStringBuilder target)
+        {
+            mTarget = target;
+        }
+
+        public static SpcfXmlWriter CreateInstance(SpcfStringBuilder target)
+        {
+            return new SpcfXmlWriter(target);
+        }
+
+        public SpcfXmlWriterSettings Settings
+        {
+            get { return mSettings; }
+        }
+
+        /// <summary>
+        /// A .NET writer into the target builder, without an XML declaration.
+        /// </summary>
+        internal XmlWriter CreateWriter()
+        {
+            XmlWriterSettings settings = new XmlWriterSettings();
+            settings.Indent = mSettings.Indented;
+            settings.OmitXmlDeclaration = true;
+            return XmlWriter.Create(mTarget.Builder, settings);
+        }
+    }
+
+    /// <summary>
+    /// How a <see cref="SpcfXmlWriter"/> lays out what it writes.
+    /// </summary>
+    public class SpcfXmlWriterSettings
+    {
+        private bool mIndented;
+
+        /// <summary>
+        /// Whether each element starts on a new, indented line.
+        /// </summary>
+        public bool Indented
+        {
+            get { return mIndented; }
+            set { mIndented = value; }
+        }
+    }
+}

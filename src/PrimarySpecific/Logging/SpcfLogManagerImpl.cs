@@ -1,0 +1,89 @@
+using System;
+using System.Collections.Generic;
+using System.Xml;
+using Intuit.Spc.Foundations.ComponentSpecific.AuditLog;
+using Intuit.Spc.Foundations.Primary.Logging;
+using log4net.Config;
+using log4net.Core;
+using log4net.Repository.Hierarchy;
+
+namespace Intuit.Spc.Foundations.PrimarySpecific.Logging
+{
+    /// <summary>
+    /// Applies log4net configuration for security logging, such as the audit log, and checks that
+    /// it can log.
+    /// </summary>
+    public static class SpcfLogManagerImpl
+    {
+        private static readonly object SyncObject = new object();
+        private static List<string> sConfiguredLoggers = new List<string>();
+        private static Level sMinLevel = Level.All;
+
+        /// <summary>
+        /// Applies the log4net XML to the library's repository.
+        /// </summary>
+        /// <exception cref="SpcfSecurityLoggingConfigurationException">If the XML does not parse.</exception>
+        public static void SetSecurityLoggingConfiguration(string xml, SpcfLevel minLevel)
+        {
+            XmlDocument document = new XmlDocument();
+            try
+            {
+                document.LoadXml(xml);
+            }
+            catch (Exception e)
+            {
+                throw new SpcfSecurityLoggingConfigurationException("Security logging configuration is not valid XML: " + e.Message, e);
+            }
+            List<string> loggers = new List<string>();
+            foreach (XmlNode node in document.DocumentElement.ChildNodes)
+            {
+                if (node.Name == "logger")
+                {
+                    loggers.Add(((XmlElement)node).GetAttribute("name"));
+                }
+                else if (node.Name == "root")
+                {
+                    loggers.Add(null);
+                }
+            }
+            lock (SyncObject)
+            {
+                XmlConfigurator.Configure(SpcfLogManager.Repository, document.DocumentElement);
+                sConfiguredLoggers = loggers;
+                sMinLevel = SpcfAuditLogDestination.ConvertLevel(minLevel);
+            }
+        }
+
+        /// <summary>
+        /// Checks that the configuration set last left a logger that logs at the minimum level to
+        /// an appender.
+        /// </summary>
+        /// <exception cref="SpcfSecurityLoggingConfigurationException">If no such logger is left.</exception>
+        public static void ValidateSecurityLogging()
+        {
+            lock (SyncObject)
+            {
+                Hierarchy hierarchy = (Hierarchy)SpcfLogManager.Repository;
+                foreach (string name in sConfiguredLoggers)
+                {
+                    Logger logger = name == null ? hierarchy.Root : (Logger)hierarchy.GetLogger(name);
+                    if (logger.IsEnabledFor(sMinLevel) && logger.Appenders.Count > 0)
+                    {
+                        return;
+                    }
+                }
+            }
+            throw new SpcfSecurityLoggingConfigurationException("Security logging configuration enables no logger with an appender at level " + sMinLevel + ".");
+        }
+    }
+
+    /// <summary>
+    /// Security logging configuration that log4net cannot use.
+    /// </summary>
+    public class SpcfSecurityLoggingConfigurationException : Exception
+    {
+        public SpcfSecurityLoggingConfigurationException(string message) : base(message) { }
+
+        public SpcfSecurityLoggingConfigurationException(string message, Exception innerException) : base(message, innerException) { }
+    }
+}

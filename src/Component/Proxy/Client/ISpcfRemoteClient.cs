@@ -1,0 +1,30 @@
+using Intuit.Spc.Foundations.Portability.Net;
+using Intuit.Spc.Foundations.Primary.Serialization;
+
+namespace Intuit.Spc.Foundations.Component.Proxy.Client
+{
+    /// <summary>
+    /// A remote proxy that sends messages to its node with an operation.
+    /// </summary>
+    public interface ISpcfRemoteClient : ISpcfRemoteProxy
+    {
+        SpcfUrl URL { get; set; }
+
+        object Operation { get; set; }
+
+        ISpcfXmlBinderDataInjector DataInjector { get; set; }
+
+        /// <summary>
+        /// Sends the message and gives the response.
+        /// </summary>
+        string Send(string xml);
+    }
+
+    /// <summary>
+    /// The protocols that remote clients are registered for.
+    /// </summary>
+    public enum SpcfProtocolEnum
+    {
+        REST
+    }
+}

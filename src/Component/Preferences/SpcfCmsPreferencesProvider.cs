@@ -477,6 +477,7 @@ namespace Intuit.Spc.Foundations.Component.Preferences
             /// <summary>Sets the preferences object for the specified preferencesId, and context</summary>
             public virtual void SetEntries(String preferencesId, SpcfPreferencesContext context, SpcfMap<String, SpcfList<Object>> entries)
             {
+                LoadPreferencesData();
                 String contextKey = GenerateContextKey(context);
                 if (!mObjectData.ContainsKey(preferencesId))
                 {
@@ -503,6 +504,7 @@ namespace Intuit.Spc.Foundations.Component.Preferences
             /// <summary>Deletes the preferences object for the specified preferencesId, and context</summary>
             public virtual void Delete(String preferencesId, SpcfPreferencesContext context)
             {
+                LoadPreferencesData();
                 String contextKey = GenerateContextKey(context);
                 if (mObjectData.ContainsKey(preferencesId))
                 {
@@ -518,6 +520,7 @@ namespace Intuit.Spc.Foundations.Component.Preferences
             /// <summary>Deletes the preferences object for the specified preferences id</summary>
             public virtual void Delete(String preferencesId)
             {
+                LoadPreferencesData();
                 if (mObjectData.ContainsKey(preferencesId))
                 {
                     mObjectData.Remove(preferencesId);
@@ -531,6 +534,7 @@ namespace Intuit.Spc.Foundations.Component.Preferences
             /// <summary>Deletes the version information for the specified preferences id</summary>
             public virtual void DeleteVersion(String preferencesId)
             {
+                LoadVersionData();
                 if (mVersionData.ContainsKey(preferencesId))
                 {
                     mVersionData.Remove(preferencesId);
@@ -542,6 +546,7 @@ namespace Intuit.Spc.Foundations.Component.Preferences
             {
                 // Checks both the object cache and the persisted strings, since a context can
                 // exist in the persisted strings before it is deserialized.
+                LoadPreferencesData();
                 String contextKey = GenerateContextKey(context);
                 if (mObjectData.ContainsKey(preferencesId) &&
                     mObjectData.GetItem(preferencesId).ContainsKey(contextKey))

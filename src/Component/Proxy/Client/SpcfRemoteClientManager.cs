@@ -28,7 +28,7 @@ namespace	Intuit.Spc.Foundations.Component.Proxy.Client
 			sRegistration = SpcfHashMap<object, object>.CreateInstance<SpcfProtocolEnum, SpcfPair<System.String, System.String>>();
 			// The REST entry is registered with an empty library, and the class name is resolved
 			// from that when the client is created.
-			Register(SpcfProtocolEnum.REST, new SpcfPair<System.String, System.String>("", "com.intuit.spc.foundations.componentSpecific.proxy.client.SpcfRestClientImpl"));
+			Register(SpcfProtocolEnum.REST, new SpcfPair<System.String, System.String>("", "Intuit.Spc.Foundations.ComponentSpecific.Proxy.Client.SpcfRestClientImpl"));
 		}
 
 		/// <summary> Registers a specific remote client implementation with a specified protocol.

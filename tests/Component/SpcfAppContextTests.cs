@@ -1,0 +1,136 @@
+using System;
+using Intuit.Spc.Foundations.Component.Context;
+using Intuit.Spc.Foundations.Component.Event;
+using Intuit.Spc.Foundations.Component.Factory;
+using Intuit.Spc.Foundations.Component.Managed;
+using Intuit.Spc.Foundations.ComponentSpecific.Context;
+using Intuit.Spc.Foundations.Portability.Collections;
+using Xunit;
+
+namespace Intuit.Spc.Foundations.Tests.Component
+{
+    public class SpcfAppContextTests : IDisposable
+    {
+        private class GoOnFeedback : ISpcfFeedback
+        {
+            public object Failed;
+
+            public bool ContinueProcessing(object errComponent, object err)
+            {
+                Failed = errComponent;
+                return true;
+            }
+        }
+
+        private class CountingListener : ISpcfAppEventListener
+        {
+            public int Count;
+
+            public void HandleEvent(SpcfAppEvent e)
+            {
+                Count++;
+            }
+        }
+
+        private readonly SpcfAppContext mContext;
+
+        public SpcfAppContextTests()
+        {
+            TestSupport.ResetFactoryAndContext();
+            mContext = SpcfAppContext.GetInstance(TestSupport.WriteDefinitions(
+                TestSupport.Object("managed", typeof(TestManaged), ">")
+                + TestSupport.Object("plain", typeof(TestComponent), "><property name=\"Label\" value=\"p\"/>")));
+        }
+
+        public void Dispose()
+        {
+            SpcfAppEventManager.Instance.RemoveListeners();
+            TestSupport.ResetFactoryAndContext();
+        }
+
+        [Fact]
+        public void DefaultContextCachesComponentsAndReachesTheFactory()
+        {
+            Assert.IsType<SpcfAppContextImpl>(mContext);
+            Assert.Same(mContext, SpcfAppContext.Instance);
+
+            mContext.AddCacheComponent("a", "alpha");
+            mContext.AddCacheComponent("b", 2);
+            Assert.Equal("alpha", mContext.GetCacheComponent<string>("a"));
+            Assert.True(mContext.ContainsCacheComponent("b"));
+            Assert.Equal(2, mContext.CacheComponentsCount);
+            ISpcfIterator<SpcfPair<string, object>> all = mContext.AllCachedComponents;
+            int seen = 0;
+            while (all.HasNext())
+            {
+                seen += all.Next().KeyItem.Length;
+            }
+            Assert.Equal(2, seen);
+            mContext.RemoveCacheComponent("a");
+            Assert.Null(mContext.GetCacheComponent<string>("a"));
+            mContext.ClearCCL();
+            Assert.Equal(0, mContext.CacheComponentsCount);
+
+            Assert.Equal("p", mContext.GetComponent<TestComponent>("plain").Label);
+            Assert.True(mContext.ContainsComponent("managed"));
+            Assert.Equal(typeof(TestComponent), mContext.GetComponentType("plain"));
+            Assert.Equal(1, mContext.GetComponentsOfType<TestComponent>(typeof(TestComponent)).Size);
+
+            CountingListener listener = new CountingListener();
+            mContext.AddListener(listener, typeof(SpcfAppEvent));
+            mContext.PublishEvent(new SpcfAppEvent(this));
+            Assert.Equal(1, listener.Count);
+            Assert.Equal(1, mContext.FindListeners().Size);
+        }
+
+        [Fact]
+        public void LifecycleMovesTheContextAndEveryManagedComponent()
+        {
+            TestManaged cached = new TestManaged();
+            TestManaged started = new TestManaged();
+            started.Start();
+            mContext.AddCacheComponent("cached", cached);
+            mContext.AddCacheComponent("started", started);
+            TestManaged defined = mContext.GetComponent<TestManaged>("managed");
+
+            mContext.Start();
+            Assert.Equal(SpcfManagedState.Started, mContext.ManagedState);
+            Assert.Equal("start;", cached.Calls);
+            Assert.Equal("start;", defined.Calls);
+            Assert.Equal("start;", started.Calls);
+
+            mContext.Pause();
+            mContext.Resume();
+            mContext.Stop();
+            mContext.Reset();
+            Assert.Equal(SpcfManagedState.Uninitialized, mContext.ManagedState);
+            Assert.Equal("start;pause;resume;stop;reset;", cached.Calls);
+            Assert.Equal("start;pause;resume;stop;reset;", defined.Calls);
+        }
+
+        [Fact]
+        public void AFailingComponentStopsThePassUnlessTheFeedbackGoesOn()
+        {
+            TestManaged failing = new TestManaged();
+            failing.Fail = true;
+            mContext.AddCacheComponent("failing", failing);
+            TestManaged defined = mContext.GetComponent<TestManaged>("managed");
+
+            Assert.Throws<SpcfManagedException>(() => mContext.Start());
+            Assert.Equal(SpcfManagedState.Uninitialized, mContext.ManagedState);
+            Assert.Equal("", defined.Calls);
+
+            GoOnFeedback feedback = new GoOnFeedback();
+            mContext.Start(feedback);
+            Assert.Same(failing, feedback.Failed);
+            Assert.Equal(SpcfManagedState.Started, mContext.ManagedState);
+            Assert.Equal("start;", defined.Calls);
+        }
+
+        [Fact]
+        public void RemoteComponentMustBeARemoteProxy()
+        {
+            Assert.Throws<Intuit.Spc.Foundations.Portability.SpcfClassCastException>(() => mContext.GetRemoteComponent<TestComponent>("plain", null));
+        }
+    }
+}

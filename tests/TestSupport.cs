@@ -4,7 +4,11 @@ using System.Reflection;
 using Intuit.Spc.Foundations.Component.Context;
 using Intuit.Spc.Foundations.Component.Factory;
 using Intuit.Spc.Foundations.Component.Managed;
+using Intuit.Spc.Foundations.Portability.Collections;
 using Intuit.Spc.Foundations.Portability.Io;
+using Intuit.Spc.Foundations.Portability.Security;
+using Intuit.Spc.Foundations.Primary.Config;
+using Intuit.Spc.Foundations.Primary.Config.Util;
 
 namespace Intuit.Spc.Foundations.Tests
 {
@@ -29,6 +33,38 @@ namespace Intuit.Spc.Foundations.Tests
         internal static string Object(string id, Type type, string attributesAndBody)
         {
             return "<object id=\"" + id + "\" type=\"" + type.FullName + ", " + type.Assembly.GetName().Name + "\" " + attributesAndBody + "</object>";
+        }
+
+        /// <summary>
+        /// Stores one entry as the whole of a configuration module.
+        /// </summary>
+        internal static void StoreConfiguration(string moduleId, string key, string value)
+        {
+            SpcfInMemoryConfiguration configuration = new SpcfInMemoryConfiguration();
+            configuration.SetString(key, value);
+            SpcfConfigurationManager.Instance.StoreConfiguration(moduleId, configuration);
+        }
+
+        /// <summary>
+        /// Deletes the file of a configuration module.
+        /// </summary>
+        internal static void DeleteConfiguration(string moduleId)
+        {
+            File.Delete(moduleId + ".config");
+        }
+
+        /// <summary>
+        /// Makes a principal with the given roles the current one.
+        /// </summary>
+        internal static SpcfPrincipal SetPrincipal(string id, string realmId, params string[] roles)
+        {
+            SpcfList<SpcfRole> roleList = SpcfArrayList<object>.CreateInstance<SpcfRole>();
+            foreach (string role in roles)
+            {
+                roleList.Add(new SpcfRole(role));
+            }
+            SpcfPrincipal.Current = new SpcfPrincipal(id, id + " name", roleList, new SpcfRealm(realmId));
+            return SpcfPrincipal.Current;
         }
 
         /// <summary>

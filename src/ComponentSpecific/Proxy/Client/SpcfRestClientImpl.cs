@@ -162,8 +162,8 @@ namespace Intuit.Spc.Foundations.ComponentSpecific.Proxy.Client
                 HttpWebResponse responseObject = (HttpWebResponse)request.GetResponse();
                 StreamReader responseReader = new StreamReader(responseObject.GetResponseStream(), Encoding.UTF8);
                 String responseString = responseReader.ReadToEnd();
-                responseObject.Close();
                 int responseCode = (int)(responseObject.StatusCode);
+                responseObject.Close();
                 if (responseCode < 200 || responseCode >= 300)
                 {
                     throw new SpcfRemoteProxyException("HTTP error encountered (" + responseCode + ") for " + operation

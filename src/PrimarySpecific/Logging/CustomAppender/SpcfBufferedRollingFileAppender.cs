@@ -4,7 +4,7 @@ namespace Intuit.Spc.Foundations.PrimarySpecific.Logging.CustomAppender
 {
     /// <summary>
     /// The rolling file appender that the audit log configuration names: a log4net
-    /// <see cref="RollingFileAppender"/> that writes through log4net's own stream buffer.
+    /// <see cref="RollingFileAppender"/>, set up by its parameters there.
     /// </summary>
     public class SpcfBufferedRollingFileAppender : RollingFileAppender
     {

@@ -166,6 +166,17 @@ namespace Intuit.Spc.Foundations.Tests.Preferences
         }
 
         [Fact]
+        public void AStoreThatDoesNotParseOrHoldsForeignKeysFails()
+        {
+            string module = SpcfCmsPreferencesProvider.SpcfCmsPreferencesObjectDataModuleId + ".config";
+            System.IO.File.WriteAllText(module, "<configuration><entry key=\"no-separators\">x</entry></configuration>");
+            Assert.Throws<SpcfPreferencesIOException>(() => SpcfPreferencesManager.GetUserPreferences("shop"));
+
+            System.IO.File.WriteAllText(module, "<configuration>");
+            Assert.Throws<SpcfPreferencesIOException>(() => SpcfPreferencesManager.GetUserPreferences("shop"));
+        }
+
+        [Fact]
         public void GetPreferencesGivesTheDefinedComponentLoadedWhenStored()
         {
             string type = typeof(SpcfPreferences).FullName + ", " + typeof(SpcfPreferences).Assembly.GetName().Name;

@@ -28,7 +28,7 @@ namespace Intuit.Spc.Foundations.Tests
         }
 
         /// <summary>
-        /// An object element for a type of the tests.
+        /// An object element for the given type.
         /// </summary>
         internal static string Object(string id, Type type, string attributesAndBody)
         {

@@ -179,11 +179,9 @@ namespace Intuit.Spc.Foundations.Tests.Preferences
         [Fact]
         public void GetPreferencesGivesTheDefinedComponentLoadedWhenStored()
         {
-            string type = typeof(SpcfPreferences).FullName + ", " + typeof(SpcfPreferences).Assembly.GetName().Name;
-            string provider = typeof(SpcfCmsPreferencesProvider).FullName + ", " + typeof(SpcfPreferences).Assembly.GetName().Name;
             SpcfComponentFactory.GetInstance(TestSupport.WriteDefinitions(
-                "<object id=\"cms\" type=\"" + provider + "\"/>"
-                + "<object id=\"settings\" type=\"" + type + "\" singleton=\"false\"><property name=\"Provider\" ref=\"cms\"/></object>"));
+                TestSupport.Object("cms", typeof(SpcfCmsPreferencesProvider), ">")
+                + TestSupport.Object("settings", typeof(SpcfPreferences), "singleton=\"false\"><property name=\"Provider\" ref=\"cms\"/>")));
             SpcfPreferencesContext context = Context(SpcfPreferencesTypeEnum.CurrentMasterPreferences, null);
 
             SpcfPreferences fresh = SpcfPreferencesManager.GetPreferences<SpcfPreferences>("settings", context);

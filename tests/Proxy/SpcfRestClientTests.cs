@@ -132,9 +132,8 @@ namespace Intuit.Spc.Foundations.Tests.Proxy
         [Fact]
         public void DefinedClientComesBoundToTheNode()
         {
-            string type = typeof(SpcfRestClientImpl).FullName + ", " + typeof(SpcfRestClientImpl).Assembly.GetName().Name;
             SpcfComponentFactory.GetInstance(TestSupport.WriteDefinitions(
-                "<object id=\"orders\" type=\"" + type + "\" singleton=\"false\"><property name=\"Operation\" value=\"GET\"/></object>"));
+                TestSupport.Object("orders", typeof(SpcfRestClientImpl), "singleton=\"false\"><property name=\"Operation\" value=\"GET\"/>")));
             ISpcfNode node = SpcfNode.CreateInstance(SpcfUrl.CreateInstance(mBaseUrl + "orders"));
 
             ISpcfRemoteClient client = SpcfComponentFactory.Instance.GetRemoteComponent<ISpcfRemoteClient>("orders", node);

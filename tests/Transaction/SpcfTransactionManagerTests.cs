@@ -113,8 +113,8 @@ namespace Intuit.Spc.Foundations.Tests.Transaction
         [Fact]
         public void DefinedTransactionManagerIsUsed()
         {
-            string type = typeof(SpcfTransactionManagerImpl).FullName + ", " + typeof(SpcfTransactionManagerImpl).Assembly.GetName().Name;
-            ISpcfComponentFactory factory = SpcfComponentFactory.GetInstance(TestSupport.WriteDefinitions("<object id=\"TransactionManager\" type=\"" + type + "\"/>"));
+            ISpcfComponentFactory factory = SpcfComponentFactory.GetInstance(TestSupport.WriteDefinitions(
+                TestSupport.Object("TransactionManager", typeof(SpcfTransactionManagerImpl), ">")));
 
             Assert.Same(factory.GetComponent<ISpcfTransactionManager>("TransactionManager"), SpcfTransactionManager.Instance);
         }

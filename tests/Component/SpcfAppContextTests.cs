@@ -32,13 +32,21 @@ namespace Intuit.Spc.Foundations.Tests.Component
             }
         }
 
-        private readonly SpcfAppContext mContext;
+        private SpcfAppContext mContext;
 
         public SpcfAppContextTests()
         {
+            Load("");
+        }
+
+        /// <summary>
+        /// Loads the managed and plain components, after the given object elements, afresh.
+        /// </summary>
+        private void Load(string objects)
+        {
             TestSupport.ResetFactoryAndContext();
-            mContext = SpcfAppContext.GetInstance(TestSupport.WriteDefinitions(
-                TestSupport.Object("managed", typeof(TestManaged), ">")
+            mContext = SpcfAppContext.GetInstance(TestSupport.WriteDefinitions(objects
+                + TestSupport.Object("managed", typeof(TestManaged), ">")
                 + TestSupport.Object("plain", typeof(TestComponent), "><property name=\"Label\" value=\"p\"/>")));
         }
 
@@ -83,9 +91,17 @@ namespace Intuit.Spc.Foundations.Tests.Component
             Assert.Equal(1, mContext.FindListeners().Size);
         }
 
-        [Fact]
-        public void LifecycleMovesTheContextAndEveryManagedComponent()
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)]
+        public void LifecycleMovesTheContextAndEveryManagedComponent(bool contextDefinedInTheDefinitions)
         {
+            if (contextDefinedInTheDefinitions)
+            {
+                // The context is then one of the factory's managed singletons itself.
+                Load(TestSupport.Object("SpcfApplicationContext_2_2", typeof(SpcfAppContextImpl), ">"));
+                Assert.Same(SpcfComponentFactory.Instance.GetComponent<SpcfAppContext>("SpcfApplicationContext_2_2"), mContext);
+            }
             TestManaged cached = new TestManaged();
             TestManaged started = new TestManaged();
             started.Start();

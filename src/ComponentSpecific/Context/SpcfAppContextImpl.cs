@@ -67,7 +67,11 @@ namespace Intuit.Spc.Foundations.ComponentSpecific.Context
                     components = SpcfArrayList<ISpcfManaged>.CreateInstance<ISpcfManaged>(dict.Count);
                     foreach (ISpcfManaged component in values)
                     {
-                        components.Add(component);
+                        // The context itself may be one of the factory's singletons: it is not its own component.
+                        if (!ReferenceEquals(component, this))
+                        {
+                            components.Add(component);
+                        }
                     }
                 }
             }

@@ -6,6 +6,7 @@ using Intuit.Spc.Foundations.ComponentSpecific.AuditLog;
 using Intuit.Spc.Foundations.Portability;
 using Intuit.Spc.Foundations.Portability.Io;
 using Intuit.Spc.Foundations.Portability.Security;
+using Intuit.Spc.Foundations.PrimarySpecific.Logging;
 using Xunit;
 
 namespace Intuit.Spc.Foundations.Tests.Logging
@@ -25,8 +26,8 @@ namespace Intuit.Spc.Foundations.Tests.Logging
         }
 
         /// <summary>
-        /// The audit logger has no reset hook of its own: its singleton and destination are
-        /// cleared so that each test meets it unused.
+        /// The audit logger has no reset hook of its own: its singleton and destination, and the
+        /// security logging configuration held in force, are cleared so that each test meets it unused.
         /// </summary>
         private static void ResetAuditLogger()
         {
@@ -34,6 +35,7 @@ namespace Intuit.Spc.Foundations.Tests.Logging
             {
                 typeof(SpcfAuditLogger).GetField(field, BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
             }
+            typeof(SpcfLogManagerImpl).GetField("sValidated", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
         }
 
         private static string LastLine(string path)
@@ -67,6 +69,13 @@ namespace Intuit.Spc.Foundations.Tests.Logging
             SpcfUniqueId id = SpcfAuditLogger.Instance.AuditLog("Refund issued");
 
             Assert.StartsWith(id.StandardFormatString + " [UserID: u1 name]", LastLine(path));
+
+            // A second destination is refused, and the entries stay in the first file.
+            string second = path + ".second";
+            Assert.Throws<SpcfAuditLogDestinationInitException>(() => SpcfAuditLogger.Configure(new SpcfAuditLogDestination(SpcfFile.CreateFile(second))));
+            SpcfAuditLogger.Instance.AuditLog("Refund reversed");
+            Assert.EndsWith("] Refund reversed", LastLine(path));
+            Assert.False(File.Exists(second));
         }
 
         [Fact]

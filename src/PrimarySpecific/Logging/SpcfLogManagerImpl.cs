@@ -18,11 +18,14 @@ namespace Intuit.Spc.Foundations.PrimarySpecific.Logging
         private static readonly object SyncObject = new object();
         private static List<string> sConfiguredLoggers = new List<string>();
         private static Level sMinLevel = Level.All;
+        private static bool sValidated = false;
 
         /// <summary>
-        /// Applies the log4net XML to the library's repository.
+        /// Applies the log4net XML to the library's repository, unless a configuration has already
+        /// passed <see cref="ValidateSecurityLogging"/>.
         /// </summary>
-        /// <exception cref="SpcfSecurityLoggingConfigurationException">If the XML does not parse.</exception>
+        /// <exception cref="SpcfSecurityLoggingConfigurationException">If the XML does not parse, or a
+        /// validated configuration is already in force.</exception>
         public static void SetSecurityLoggingConfiguration(string xml, SpcfLevel minLevel)
         {
             XmlDocument document = new XmlDocument();
@@ -48,6 +51,10 @@ namespace Intuit.Spc.Foundations.PrimarySpecific.Logging
             }
             lock (SyncObject)
             {
+                if (sValidated)
+                {
+                    throw new SpcfSecurityLoggingConfigurationException("Security logging is already configured.");
+                }
                 XmlConfigurator.Configure(SpcfLogManager.Repository, document.DocumentElement);
                 sConfiguredLoggers = loggers;
                 sMinLevel = SpcfAuditLogDestination.ConvertLevel(minLevel);
@@ -56,7 +63,7 @@ namespace Intuit.Spc.Foundations.PrimarySpecific.Logging
 
         /// <summary>
         /// Checks that the configuration set last left a logger that logs at the minimum level to
-        /// an appender.
+        /// an appender; once one has, it stays in force.
         /// </summary>
         /// <exception cref="SpcfSecurityLoggingConfigurationException">If no such logger is left.</exception>
         public static void ValidateSecurityLogging()
@@ -69,6 +76,7 @@ namespace Intuit.Spc.Foundations.PrimarySpecific.Logging
                     Logger logger = name == null ? hierarchy.Root : (Logger)hierarchy.GetLogger(name);
                     if (logger.IsEnabledFor(sMinLevel) && logger.Appenders.Count > 0)
                     {
+                        sValidated = true;
                         return;
                     }
                 }

@@ -70,6 +70,10 @@ namespace Intuit.Spc.Foundations.Tests.Preferences
             user.Add("vip", (object)true);
             user.Add("rate", (object)1.5);
             user.Add("tags", Values("a", 7, null));
+            user.Add("since", (object)new DateTime(2026, 3, 9, 14, 30, 5, 250));
+            user.Add("span", (object)TimeSpan.FromMinutes(90));
+            Guid id = Guid.NewGuid();
+            user.Add("id", (object)id);
             user.Save();
             SpcfPreferences master = SpcfPreferencesManager.CreateDefaultMasterPreferences("shop");
             master.Add("name", "Default");
@@ -88,6 +92,9 @@ namespace Intuit.Spc.Foundations.Tests.Preferences
             Assert.Equal(3, tags.Size);
             Assert.Equal(7, tags.GetItem(1));
             Assert.Null(tags.GetItem(2));
+            Assert.Equal(new DateTime(2026, 3, 9, 14, 30, 5, 250), loaded.GetValueObject("since"));
+            Assert.Equal(TimeSpan.FromMinutes(90), loaded.GetValueObject("span"));
+            Assert.Equal(id, loaded.GetValueObject("id"));
             Assert.Throws<SpcfPreferencesNotFoundException>(() => SpcfPreferencesManager.GetCurrentMasterPreferences("shop"));
         }
 

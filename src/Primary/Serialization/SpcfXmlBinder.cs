@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.ComponentModel;
 using System.Globalization;
 using System.Reflection;
 using System.Xml;
@@ -12,7 +13,8 @@ namespace Intuit.Spc.Foundations.Primary.Serialization
     /// <summary>
     /// Writes an object as XML that records the type of each object in it, and reads such XML back
     /// to objects of the same types. A null is &lt;null/&gt;; any other value is
-    /// &lt;object type="…"&gt; holding the text of a string, enum or primitive value, the elements
+    /// &lt;object type="…"&gt; holding the text of a string, enum or primitive value or of a value that
+    /// its type converter reads from text (such as a date, a duration or a GUID), the elements
     /// of a <see cref="SpcfCollection{T}"/>, or else a &lt;property name="…"&gt; for each public
     /// read-write property.
     /// </summary>
@@ -72,7 +74,8 @@ namespace Intuit.Spc.Foundations.Primary.Serialization
             writer.WriteAttributeString("type", resolver.GetTypeName(type));
             if (IsText(type))
             {
-                writer.WriteString(Convert.ToString(value, CultureInfo.InvariantCulture));
+                writer.WriteString(value is DateTime ? ((DateTime)value).ToString("o", CultureInfo.InvariantCulture)
+                    : TypeDescriptor.GetConverter(type).ConvertToInvariantString(value));
             }
             else if (GetCollectionType(type) != null)
             {
@@ -106,8 +109,8 @@ namespace Intuit.Spc.Foundations.Primary.Serialization
             Type type = resolver.GetType(element.GetAttribute("type"));
             if (IsText(type))
             {
-                return type.IsEnum ? Enum.Parse(type, element.InnerText)
-                    : Convert.ChangeType(element.InnerText, type, CultureInfo.InvariantCulture);
+                return type == typeof(DateTime) ? DateTime.Parse(element.InnerText, CultureInfo.InvariantCulture, DateTimeStyles.RoundtripKind)
+                    : TypeDescriptor.GetConverter(type).ConvertFromInvariantString(element.InnerText);
             }
             object result = Activator.CreateInstance(type, true);
             Type collectionType = GetCollectionType(type);
@@ -142,11 +145,14 @@ namespace Intuit.Spc.Foundations.Primary.Serialization
         }
 
         /// <summary>
-        /// Values written as their text: strings, enums and primitive values.
+        /// Values written as their text: strings, enums and primitive values, and other values that
+        /// are not collections and whose type converter reads them from text. A date is written in its
+        /// round-trip form, since its converter's text drops its fractions of a second and its kind.
         /// </summary>
         private static bool IsText(Type type)
         {
-            return type.IsPrimitive || type.IsEnum || type == typeof(string) || type == typeof(decimal);
+            return type.IsPrimitive || type.IsEnum || type == typeof(string) || type == typeof(decimal)
+                || (GetCollectionType(type) == null && TypeDescriptor.GetConverter(type).CanConvertFrom(typeof(string)));
         }
 
         private static bool IsBound(PropertyInfo property)

@@ -86,6 +86,11 @@ namespace Intuit.Spc.Foundations.Tests.Logging
             LoggingEvent logged = OnlyEvent();
             Assert.Equal(Level.Warn, logged.Level);
             Assert.Matches("^methodName=" + typeof(Calculator).FullName.Replace("+", "\\+") + "\\.Divide invocationTime=[0-9]+ exception=success$", logged.RenderedMessage);
+
+            // At level off the call still proceeds, and nothing is logged.
+            interceptor.LoggingLevel = "off";
+            Assert.Equal(4, interceptor.Invoke(new DivideInvocation(3)));
+            Assert.Empty(mAppender.PopAllEvents());
         }
 
         [Fact]

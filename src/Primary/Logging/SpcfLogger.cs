@@ -43,6 +43,11 @@ namespace Intuit.Spc.Foundations.Primary.Logging
 
         public void Log(SpcfLevel level, string message)
         {
+            // Off is no level to log at: nothing is logged.
+            if (level == SpcfLevel.Off)
+            {
+                return;
+            }
             mLog.Logger.Log(typeof(SpcfLogger), SpcfAuditLogDestination.ConvertLevel(level), message, null);
         }
     }

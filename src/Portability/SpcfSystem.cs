@@ -4,14 +4,6 @@ using System.IO;
 namespace Intuit.Spc.Foundations.Portability
 {
     /// <summary>
-    /// The folders that <see cref="SpcfSystem.GetCommonDirectory"/> knows.
-    /// </summary>
-    public enum SpcfCommonDirectoryEnum
-    {
-        Temporary
-    }
-
-    /// <summary>
     /// Facts about the platform and the process.
     /// </summary>
     public static class SpcfSystem

@@ -12,12 +12,4 @@ namespace Intuit.Spc.Foundations.Component.AuditLog
     {
         void AuditLog(SpcfUniqueId entryID, SpcfPrincipal userID, SpcfCalendar time, String description);
     }
-
-    /// <summary>
-    /// An audit log destination that could not be set up.
-    /// </summary>
-    public class SpcfAuditLogDestinationInitException : Exception
-    {
-        public SpcfAuditLogDestinationInitException(string message, Exception innerException) : base(message, innerException) { }
-    }
 }

@@ -30,30 +30,4 @@ namespace Intuit.Spc.Foundations.Component.Event
 
         SpcfArrayList<Type> FindSubscribedEvents(ISpcfAppEventListener listener);
     }
-
-    /// <summary>
-    /// Publishes application events.
-    /// </summary>
-    public interface ISpcfAppEventPublisher
-    {
-        void PublishEvent(SpcfAppEvent e);
-    }
-
-    /// <summary>
-    /// Handles the application events it is added for.
-    /// </summary>
-    public interface ISpcfAppEventListener
-    {
-        void HandleEvent(SpcfAppEvent e);
-    }
-
-    /// <summary>
-    /// An error of the event manager, or of a listener while an event is published.
-    /// </summary>
-    public class SpcfAppEventManagerException : Exception
-    {
-        public SpcfAppEventManagerException(string message) : base(message) { }
-
-        public SpcfAppEventManagerException(Exception innerException) : base(innerException.Message, innerException) { }
-    }
 }

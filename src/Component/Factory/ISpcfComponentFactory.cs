@@ -29,30 +29,4 @@ namespace Intuit.Spc.Foundations.Component.Factory
 
         Type GetComponentType(String componentName);
     }
-
-    /// <summary>
-    /// An error of the component factory.
-    /// </summary>
-    public class SpcfComponentFactoryException : Exception
-    {
-        public SpcfComponentFactoryException(string message) : base(message) { }
-
-        public SpcfComponentFactoryException(Exception innerException) : base(innerException.Message, innerException) { }
-    }
-
-    /// <summary>
-    /// No component is defined under the name.
-    /// </summary>
-    public class SpcfComponentNotFoundException : SpcfComponentFactoryException
-    {
-        public SpcfComponentNotFoundException(Exception innerException) : base(innerException) { }
-    }
-
-    /// <summary>
-    /// The component is not of the type required.
-    /// </summary>
-    public class SpcfComponentTypeMismatchException : SpcfComponentFactoryException
-    {
-        public SpcfComponentTypeMismatchException(Exception innerException) : base(innerException) { }
-    }
 }

@@ -1,4 +1,3 @@
-using System;
 using Intuit.Spc.Foundations.Portability.Collections;
 
 namespace Intuit.Spc.Foundations.Component.Managed
@@ -33,49 +32,5 @@ namespace Intuit.Spc.Foundations.Component.Managed
         int ManagedListenersCount { get; }
 
         SpcfManagedState ManagedState { get; }
-    }
-
-    /// <summary>
-    /// Hears the lifecycle events of the managed components it is added to.
-    /// </summary>
-    public interface ISpcfManagedListener
-    {
-        void HandleManagedEvent(SpcfManagedEvent e);
-    }
-
-    /// <summary>
-    /// The lifecycle states.
-    /// </summary>
-    public enum SpcfManagedState
-    {
-        Uninitialized,
-        Started,
-        Paused,
-        Stopped
-    }
-
-    /// <summary>
-    /// The events sent before and after each lifecycle change.
-    /// </summary>
-    public enum SpcfManagedEventType
-    {
-        BeforeStartEvent,
-        AfterStartEvent,
-        BeforeStopEvent,
-        AfterStopEvent,
-        BeforePauseEvent,
-        AfterPauseEvent,
-        BeforeResumeEvent,
-        AfterResumeEvent,
-        BeforeResetEvent,
-        AfterResetEvent
-    }
-
-    /// <summary>
-    /// A lifecycle change that failed; the cause is inside.
-    /// </summary>
-    public class SpcfManagedException : Exception
-    {
-        public SpcfManagedException(Exception innerException) : base(innerException.Message, innerException) { }
     }
 }

@@ -9,12 +9,4 @@ namespace Intuit.Spc.Foundations.Component.Preferences
 
         string FailureMessage { get; }
     }
-
-    /// <summary>
-    /// Checks a whole preferences object, so rules can span keys.
-    /// </summary>
-    public interface ISpcfPreferencesValidator
-    {
-        bool IsValid(SpcfPreferences preferences);
-    }
 }

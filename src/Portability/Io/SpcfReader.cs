@@ -28,25 +28,4 @@ namespace Intuit.Spc.Foundations.Portability.Io
             get { return mTextReader; }
         }
     }
-
-    /// <summary>
-    /// A reader of the text of a string.
-    /// </summary>
-    public class SpcfStringReader : SpcfReader
-    {
-        private SpcfStringReader(string text) : base(new StringReader(text)) { }
-
-        public static SpcfStringReader CreateInstance(string text)
-        {
-            return new SpcfStringReader(text);
-        }
-    }
-
-    /// <summary>
-    /// A stream over bytes in memory.
-    /// </summary>
-    public class SpcfMemoryStream : MemoryStream
-    {
-        public SpcfMemoryStream(byte[] buffer) : base(buffer) { }
-    }
 }

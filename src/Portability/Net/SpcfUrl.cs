@@ -1,5 +1,4 @@
 using System;
-using System.Net;
 
 namespace Intuit.Spc.Foundations.Portability.Net
 {
@@ -27,28 +26,6 @@ namespace Intuit.Spc.Foundations.Portability.Net
         public override string ToString()
         {
             return mUri.OriginalString;
-        }
-    }
-
-    /// <summary>
-    /// Form URL encoding.
-    /// </summary>
-    public static class SpcfUrlEncoder
-    {
-        public static string Encode(string text)
-        {
-            return WebUtility.UrlEncode(text);
-        }
-    }
-
-    /// <summary>
-    /// The inverse of <see cref="SpcfUrlEncoder"/>.
-    /// </summary>
-    public static class SpcfUrlDecoder
-    {
-        public static string Decode(string text)
-        {
-            return WebUtility.UrlDecode(text);
         }
     }
 }

@@ -75,14 +75,4 @@ namespace Intuit.Spc.Foundations.Portability.Reflect
             return type.FullName;
         }
     }
-
-    /// <summary>
-    /// An instance could not be made by name.
-    /// </summary>
-    public class SpcfClassCreateInstanceException : Exception
-    {
-        public SpcfClassCreateInstanceException(string message) : base(message) { }
-
-        public SpcfClassCreateInstanceException(string message, Exception innerException) : base(message, innerException) { }
-    }
 }

@@ -61,40 +61,4 @@ namespace Intuit.Spc.Foundations.Portability.Security
             return !string.IsNullOrEmpty(mId);
         }
     }
-
-    /// <summary>
-    /// A role that a principal holds.
-    /// </summary>
-    public class SpcfRole
-    {
-        private readonly string mName;
-
-        public SpcfRole(string name)
-        {
-            mName = name;
-        }
-
-        public string Name
-        {
-            get { return mName; }
-        }
-    }
-
-    /// <summary>
-    /// A realm that a principal works in.
-    /// </summary>
-    public class SpcfRealm
-    {
-        private readonly string mRealmId;
-
-        public SpcfRealm(string realmId)
-        {
-            mRealmId = realmId;
-        }
-
-        public string RealmId
-        {
-            get { return mRealmId; }
-        }
-    }
 }

@@ -25,11 +25,4 @@ namespace Intuit.Spc.Foundations.Primary.Xml
             get { return mReader; }
         }
     }
-
-    /// <summary>
-    /// How a <see cref="SpcfXmlReader"/> reads; the defaults read any well-formed document.
-    /// </summary>
-    public class SpcfXmlReaderSettings
-    {
-    }
 }

@@ -37,21 +37,4 @@ namespace Intuit.Spc.Foundations.Primary.Xml
             return XmlWriter.Create(mTarget.Builder, settings);
         }
     }
-
-    /// <summary>
-    /// How a <see cref="SpcfXmlWriter"/> lays out what it writes.
-    /// </summary>
-    public class SpcfXmlWriterSettings
-    {
-        private bool mIndented;
-
-        /// <summary>
-        /// Whether each element starts on a new, indented line.
-        /// </summary>
-        public bool Indented
-        {
-            get { return mIndented; }
-            set { mIndented = value; }
-        }
-    }
 }

@@ -84,14 +84,4 @@ namespace Intuit.Spc.Foundations.PrimarySpecific.Logging
             throw new SpcfSecurityLoggingConfigurationException("Security logging configuration enables no logger with an appender at level " + sMinLevel + ".");
         }
     }
-
-    /// <summary>
-    /// Security logging configuration that log4net cannot use.
-    /// </summary>
-    public class SpcfSecurityLoggingConfigurationException : Exception
-    {
-        public SpcfSecurityLoggingConfigurationException(string message) : base(message) { }
-
-        public SpcfSecurityLoggingConfigurationException(string message, Exception innerException) : base(message, innerException) { }
-    }
 }

@@ -19,12 +19,4 @@ namespace Intuit.Spc.Foundations.Component.Proxy.Client
         /// </summary>
         string Send(string xml);
     }
-
-    /// <summary>
-    /// The protocols that remote clients are registered for.
-    /// </summary>
-    public enum SpcfProtocolEnum
-    {
-        REST
-    }
 }

@@ -31,29 +31,4 @@ namespace Intuit.Spc.Foundations.Portability.Text.RegularExpressions
             return new SpcfMatcher(mRegex, input);
         }
     }
-
-    /// <summary>
-    /// Finds the matches of a pattern in one text, one after another.
-    /// </summary>
-    public class SpcfMatcher
-    {
-        private readonly Regex mRegex;
-        private readonly string mInput;
-        private Match mMatch;
-
-        internal SpcfMatcher(Regex regex, string input)
-        {
-            mRegex = regex;
-            mInput = input;
-        }
-
-        /// <summary>
-        /// Moves to the next match anywhere in the text; false when there is none.
-        /// </summary>
-        public bool Find()
-        {
-            mMatch = mMatch == null ? mRegex.Match(mInput) : mMatch.NextMatch();
-            return mMatch.Success;
-        }
-    }
 }

@@ -1,0 +1,10 @@
+namespace Intuit.Spc.Foundations.Component.Proxy.Client
+{
+    /// <summary>
+    /// The protocols that remote clients are registered for.
+    /// </summary>
+    public enum SpcfProtocolEnum
+    {
+        REST
+    }
+}

@@ -1,0 +1,10 @@
+namespace Intuit.Spc.Foundations.Component.Transaction
+{
+    /// <summary>
+    /// Hears each successful commit.
+    /// </summary>
+    public interface ISpcfTransactionManagerPostCommitObserver
+    {
+        void PostCommit();
+    }
+}

@@ -1,0 +1,17 @@
+using System.IO;
+
+namespace Intuit.Spc.Foundations.Portability.Io
+{
+    /// <summary>
+    /// A reader of the text of a string.
+    /// </summary>
+    public class SpcfStringReader : SpcfReader
+    {
+        private SpcfStringReader(string text) : base(new StringReader(text)) { }
+
+        public static SpcfStringReader CreateInstance(string text)
+        {
+            return new SpcfStringReader(text);
+        }
+    }
+}

@@ -1,0 +1,10 @@
+namespace Intuit.Spc.Foundations.Portability
+{
+    /// <summary>
+    /// The folders that <see cref="SpcfSystem.GetCommonDirectory"/> knows.
+    /// </summary>
+    public enum SpcfCommonDirectoryEnum
+    {
+        Temporary
+    }
+}

@@ -16,27 +16,27 @@ namespace Intuit.Spc.Foundations.Portability
             get { return sInstance; }
         }
 
-        public SpcfArrayList<T> CreateArrayList<T>()
+        public virtual SpcfArrayList<T> CreateArrayList<T>()
         {
             return SpcfArrayList<T>.CreateInstance<T>();
         }
 
-        public SpcfHashMap<K, V> CreateHashMap<K, V>()
+        public virtual SpcfHashMap<K, V> CreateHashMap<K, V>()
         {
             return SpcfHashMap<K, V>.CreateInstance<K, V>();
         }
 
-        public SpcfHashMap<K, V> CreateHashMap<K, V>(int capacity)
+        public virtual SpcfHashMap<K, V> CreateHashMap<K, V>(int capacity)
         {
             return SpcfHashMap<K, V>.CreateInstance<K, V>(capacity);
         }
 
-        public SpcfStringBuilder CreateStringBuilder()
+        public virtual SpcfStringBuilder CreateStringBuilder()
         {
             return SpcfStringBuilder.CreateInstance();
         }
 
-        public SpcfStringBuilder CreateStringBuilder(string text)
+        public virtual SpcfStringBuilder CreateStringBuilder(string text)
         {
             SpcfStringBuilder builder = SpcfStringBuilder.CreateInstance();
             builder.Append(text);

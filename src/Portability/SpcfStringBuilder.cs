@@ -16,7 +16,7 @@ namespace Intuit.Spc.Foundations.Portability
             return new SpcfStringBuilder();
         }
 
-        public void Append(string text)
+        public virtual void Append(string text)
         {
             mBuilder.Append(text);
         }

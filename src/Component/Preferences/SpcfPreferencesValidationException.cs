@@ -10,13 +10,13 @@ namespace Intuit.Spc.Foundations.Component.Preferences
 
         public SpcfPreferencesValidationException(string message) : base(message) { }
 
-        public SpcfPreferences Preferences
+        public virtual SpcfPreferences Preferences
         {
             get { return mPreferences; }
             set { mPreferences = value; }
         }
 
-        public ISpcfPreferencesValidator PreferencesValidator
+        public virtual ISpcfPreferencesValidator PreferencesValidator
         {
             get { return mPreferencesValidator; }
             set { mPreferencesValidator = value; }

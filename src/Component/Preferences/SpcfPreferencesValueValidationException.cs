@@ -12,13 +12,13 @@ namespace Intuit.Spc.Foundations.Component.Preferences
 
         public SpcfPreferencesValueValidationException(string message) : base(message) { }
 
-        public SpcfPreferences Preferences
+        public virtual SpcfPreferences Preferences
         {
             get { return mPreferences; }
             set { mPreferences = value; }
         }
 
-        public ISpcfPreferencesValueValidator PreferencesValueValidator
+        public virtual ISpcfPreferencesValueValidator PreferencesValueValidator
         {
             get { return mPreferencesValueValidator; }
             set { mPreferencesValueValidator = value; }
@@ -27,7 +27,7 @@ namespace Intuit.Spc.Foundations.Component.Preferences
         /// <summary>
         /// The key whose value failed.
         /// </summary>
-        public string Key
+        public virtual string Key
         {
             get { return mKey; }
             set { mKey = value; }
@@ -36,7 +36,7 @@ namespace Intuit.Spc.Foundations.Component.Preferences
         /// <summary>
         /// The value that failed.
         /// </summary>
-        public object Val
+        public virtual object Val
         {
             get { return mVal; }
             set { mVal = value; }

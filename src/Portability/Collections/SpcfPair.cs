@@ -14,12 +14,12 @@ namespace Intuit.Spc.Foundations.Portability.Collections
             mValueItem = valueItem;
         }
 
-        public K KeyItem
+        public virtual K KeyItem
         {
             get { return mKeyItem; }
         }
 
-        public V ValueItem
+        public virtual V ValueItem
         {
             get { return mValueItem; }
         }

@@ -23,7 +23,7 @@ namespace Intuit.Spc.Foundations.Portability.Io
         /// <summary>
         /// The full path.
         /// </summary>
-        public string Path
+        public virtual string Path
         {
             get { return mPath; }
         }

@@ -33,22 +33,22 @@ namespace Intuit.Spc.Foundations.Portability.Security
             set { sCurrent = value; }
         }
 
-        public string Id
+        public virtual string Id
         {
             get { return mId; }
         }
 
-        public string Name
+        public virtual string Name
         {
             get { return mName; }
         }
 
-        public SpcfList<SpcfRole> Roles
+        public virtual SpcfList<SpcfRole> Roles
         {
             get { return mRoles; }
         }
 
-        public SpcfRealm CurrentRealm
+        public virtual SpcfRealm CurrentRealm
         {
             get { return mCurrentRealm; }
         }
@@ -56,7 +56,7 @@ namespace Intuit.Spc.Foundations.Portability.Security
         /// <summary>
         /// A principal is authenticated when it carries an id.
         /// </summary>
-        public bool IsAuthenticated()
+        public virtual bool IsAuthenticated()
         {
             return !string.IsNullOrEmpty(mId);
         }

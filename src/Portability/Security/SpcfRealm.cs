@@ -12,7 +12,7 @@ namespace Intuit.Spc.Foundations.Portability.Security
             mRealmId = realmId;
         }
 
-        public string RealmId
+        public virtual string RealmId
         {
             get { return mRealmId; }
         }

@@ -12,7 +12,7 @@ namespace Intuit.Spc.Foundations.Portability.Security
             mName = name;
         }
 
-        public string Name
+        public virtual string Name
         {
             get { return mName; }
         }

@@ -21,17 +21,17 @@ namespace Intuit.Spc.Foundations.PortabilitySpecific.Collections
             mItems = new List<T>(capacity);
         }
 
-        public void Add(T item)
+        public virtual void Add(T item)
         {
             mItems.Add(item);
         }
 
-        public bool Contains(T item)
+        public virtual bool Contains(T item)
         {
             return mItems.Contains(item);
         }
 
-        public int Size
+        public virtual int Size
         {
             get { return mItems.Count; }
         }
@@ -39,34 +39,34 @@ namespace Intuit.Spc.Foundations.PortabilitySpecific.Collections
         /// <summary>
         /// Walks the live list, not a copy.
         /// </summary>
-        public ISpcfIterator<T> Iterator
+        public virtual ISpcfIterator<T> Iterator
         {
             get { return new SpcfListIterator<T>(mItems); }
         }
 
-        public T GetItem(int index)
+        public virtual T GetItem(int index)
         {
             return mItems[index];
         }
 
-        public void Remove(T item)
+        public virtual void Remove(T item)
         {
             mItems.Remove(item);
         }
 
-        public void Clear()
+        public virtual void Clear()
         {
             mItems.Clear();
         }
 
-        public SpcfArrayList<T> Clone()
+        public virtual SpcfArrayList<T> Clone()
         {
             SpcfArrayListImpl<T> clone = new SpcfArrayListImpl<T>(mItems.Count);
             clone.mItems.AddRange(mItems);
             return clone;
         }
 
-        public IEnumerator<T> GetEnumerator()
+        public virtual IEnumerator<T> GetEnumerator()
         {
             return mItems.GetEnumerator();
         }
@@ -90,12 +90,12 @@ namespace Intuit.Spc.Foundations.PortabilitySpecific.Collections
             mItems = items;
         }
 
-        public bool HasNext()
+        public virtual bool HasNext()
         {
             return mNext < mItems.Count;
         }
 
-        public T Next()
+        public virtual T Next()
         {
             return mItems[mNext++];
         }

@@ -15,49 +15,49 @@ namespace Intuit.Spc.Foundations.PortabilitySpecific.Collections
             mItems = new Dictionary<K, V>(capacity);
         }
 
-        public void Add(K key, V value)
+        public virtual void Add(K key, V value)
         {
             mItems[key] = value;
         }
 
-        public V GetItem(K key)
+        public virtual V GetItem(K key)
         {
             V value;
             mItems.TryGetValue(key, out value);
             return value;
         }
 
-        public bool ContainsKey(K key)
+        public virtual bool ContainsKey(K key)
         {
             return mItems.ContainsKey(key);
         }
 
-        public void Remove(K key)
+        public virtual void Remove(K key)
         {
             mItems.Remove(key);
         }
 
-        public void Clear()
+        public virtual void Clear()
         {
             mItems.Clear();
         }
 
-        public int Size
+        public virtual int Size
         {
             get { return mItems.Count; }
         }
 
-        public SpcfCollection<K> KeyList
+        public virtual SpcfCollection<K> KeyList
         {
             get { return Snapshot(mItems.Keys); }
         }
 
-        public SpcfCollection<V> ValueList
+        public virtual SpcfCollection<V> ValueList
         {
             get { return Snapshot(mItems.Values); }
         }
 
-        public ISpcfIterator<SpcfPair<K, V>> Iterator
+        public virtual ISpcfIterator<SpcfPair<K, V>> Iterator
         {
             get
             {

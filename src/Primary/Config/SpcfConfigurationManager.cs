@@ -26,7 +26,7 @@ namespace Intuit.Spc.Foundations.Primary.Config
         /// The module's entries; a module with no file has none.
         /// </summary>
         /// <exception cref="SpcfConfigModuleException">If the file cannot be read or parsed.</exception>
-        public ISpcfConfiguration GetConfiguration(string moduleId)
+        public virtual ISpcfConfiguration GetConfiguration(string moduleId)
         {
             SpcfInMemoryConfiguration configuration = new SpcfInMemoryConfiguration();
             string path = GetPath(moduleId);
@@ -54,7 +54,7 @@ namespace Intuit.Spc.Foundations.Primary.Config
         /// Writes the module's file anew with the configuration's entries.
         /// </summary>
         /// <exception cref="SpcfConfigModuleException">If the file cannot be written.</exception>
-        public void StoreConfiguration(string moduleId, ISpcfImmutableConfiguration configuration)
+        public virtual void StoreConfiguration(string moduleId, ISpcfImmutableConfiguration configuration)
         {
             string path = GetPath(moduleId);
             try

@@ -16,32 +16,32 @@ namespace Intuit.Spc.Foundations.Primary.Logging
             mLog = log;
         }
 
-        public void Debug(string message)
+        public virtual void Debug(string message)
         {
             mLog.Debug(message);
         }
 
-        public void Info(string message)
+        public virtual void Info(string message)
         {
             mLog.Info(message);
         }
 
-        public void Error(string message)
+        public virtual void Error(string message)
         {
             mLog.Error(message);
         }
 
-        public void Error(string message, Exception exception)
+        public virtual void Error(string message, Exception exception)
         {
             mLog.Error(message, exception);
         }
 
-        public void Fatal(string message)
+        public virtual void Fatal(string message)
         {
             mLog.Fatal(message);
         }
 
-        public void Log(SpcfLevel level, string message)
+        public virtual void Log(SpcfLevel level, string message)
         {
             // Off is no level to log at: nothing is logged.
             if (level == SpcfLevel.Off)

@@ -29,18 +29,18 @@ namespace Intuit.Spc.Foundations.Primary.Serialization
             return new SpcfXmlBinder();
         }
 
-        public ISpcfXmlBinderDataInjector DataInjector
+        public virtual ISpcfXmlBinderDataInjector DataInjector
         {
             get { return mDataInjector; }
             set { mDataInjector = value; }
         }
 
-        public void Serialize(SpcfXmlWriter writer, object obj, ISpcfLinkResolver linkResolver)
+        public virtual void Serialize(SpcfXmlWriter writer, object obj, ISpcfLinkResolver linkResolver)
         {
             Serialize(writer, obj, linkResolver, SpcfXmlDefaultNamespaceResolver.CreateInstance());
         }
 
-        public void Serialize(SpcfXmlWriter writer, object obj, ISpcfLinkResolver linkResolver, SpcfXmlDefaultNamespaceResolver namespaceResolver)
+        public virtual void Serialize(SpcfXmlWriter writer, object obj, ISpcfLinkResolver linkResolver, SpcfXmlDefaultNamespaceResolver namespaceResolver)
         {
             using (XmlWriter xmlWriter = writer.CreateWriter())
             {
@@ -48,12 +48,12 @@ namespace Intuit.Spc.Foundations.Primary.Serialization
             }
         }
 
-        public object Deserialize(SpcfXmlReader reader, ISpcfLinkResolver linkResolver)
+        public virtual object Deserialize(SpcfXmlReader reader, ISpcfLinkResolver linkResolver)
         {
             return Deserialize(reader, linkResolver, SpcfXmlDefaultNamespaceResolver.CreateInstance());
         }
 
-        public object Deserialize(SpcfXmlReader reader, ISpcfLinkResolver linkResolver, SpcfXmlDefaultNamespaceResolver namespaceResolver)
+        public virtual object Deserialize(SpcfXmlReader reader, ISpcfLinkResolver linkResolver, SpcfXmlDefaultNamespaceResolver namespaceResolver)
         {
             XmlDocument document = new XmlDocument();
             document.PreserveWhitespace = true;

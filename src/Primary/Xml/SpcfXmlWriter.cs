@@ -21,7 +21,7 @@ namespace Intuit.Spc.Foundations.Primary.Xml
             return new SpcfXmlWriter(target);
         }
 
-        public SpcfXmlWriterSettings Settings
+        public virtual SpcfXmlWriterSettings Settings
         {
             get { return mSettings; }
         }

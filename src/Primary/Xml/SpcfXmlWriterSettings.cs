@@ -10,7 +10,7 @@ namespace Intuit.Spc.Foundations.Primary.Xml
         /// <summary>
         /// Whether each element starts on a new, indented line.
         /// </summary>
-        public bool Indented
+        public virtual bool Indented
         {
             get { return mIndented; }
             set { mIndented = value; }

@@ -20,7 +20,7 @@ namespace Intuit.Spc.Foundations.Portability.Text.RegularExpressions
         /// <summary>
         /// Moves to the next match anywhere in the text; false when there is none.
         /// </summary>
-        public bool Find()
+        public virtual bool Find()
         {
             mMatch = mMatch == null ? mRegex.Match(mInput) : mMatch.NextMatch();
             return mMatch.Success;

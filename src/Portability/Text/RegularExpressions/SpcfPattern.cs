@@ -26,7 +26,7 @@ namespace Intuit.Spc.Foundations.Portability.Text.RegularExpressions
             return new SpcfPattern(new Regex(regex, (RegexOptions)options));
         }
 
-        public SpcfMatcher Matcher(string input)
+        public virtual SpcfMatcher Matcher(string input)
         {
             return new SpcfMatcher(mRegex, input);
         }

@@ -10,17 +10,17 @@ namespace Intuit.Spc.Foundations.Primary.Config.Util
     {
         private readonly SpcfMap<String, Object> mEntries = SpcfHashMap<Object, Object>.CreateInstance<String, Object>();
 
-        public void SetEntry(string key, object value)
+        public virtual void SetEntry(string key, object value)
         {
             mEntries.Add(key, value);
         }
 
-        public void SetString(string key, string value)
+        public virtual void SetString(string key, string value)
         {
             mEntries.Add(key, value);
         }
 
-        public string GetString(string key)
+        public virtual string GetString(string key)
         {
             if (!mEntries.ContainsKey(key))
             {
@@ -32,7 +32,7 @@ namespace Intuit.Spc.Foundations.Primary.Config.Util
         /// <summary>
         /// The live entries.
         /// </summary>
-        public SpcfMap<String, Object> ConfigurationEntries
+        public virtual SpcfMap<String, Object> ConfigurationEntries
         {
             get { return mEntries; }
         }

@@ -5,6 +5,10 @@ namespace Intuit.Spc.Foundations.Component
     /// </summary>
     public interface ISpcfComponent
     {
+        /// <summary>
+        /// Tells whether this component is the default one of its type.
+        /// </summary>
+        /// <returns>True for the default component.</returns>
         bool IsDefault();
     }
 }

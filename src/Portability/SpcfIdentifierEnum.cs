@@ -10,6 +10,10 @@ namespace Intuit.Spc.Foundations.Portability
         /// </summary>
         protected readonly int mId;
 
+        /// <summary>
+        /// Makes a member with its id.
+        /// </summary>
+        /// <param name="id">The member's id.</param>
         protected SpcfIdentifierEnum(int id)
         {
             mId = id;

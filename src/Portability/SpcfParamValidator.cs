@@ -8,6 +8,11 @@ namespace Intuit.Spc.Foundations.Portability
     /// </summary>
     public static class SpcfParamValidator
     {
+        /// <summary>
+        /// Checks that a parameter is not null.
+        /// </summary>
+        /// <param name="value">The parameter's value.</param>
+        /// <param name="name">The parameter's name.</param>
         public static void CheckIsNotNull(object value, string name)
         {
             if (value == null)
@@ -16,6 +21,11 @@ namespace Intuit.Spc.Foundations.Portability
             }
         }
 
+        /// <summary>
+        /// Checks that a string parameter is neither null nor only white space.
+        /// </summary>
+        /// <param name="value">The parameter's value.</param>
+        /// <param name="name">The parameter's name.</param>
         public static void CheckIsNotNullOrBlankString(string value, string name)
         {
             if (value == null || value.Trim().Length == 0)
@@ -24,6 +34,11 @@ namespace Intuit.Spc.Foundations.Portability
             }
         }
 
+        /// <summary>
+        /// Checks that an array parameter is neither null nor empty.
+        /// </summary>
+        /// <param name="value">The parameter's value.</param>
+        /// <param name="name">The parameter's name.</param>
         public static void CheckIsNotNullOrEmptyArray(Array value, string name)
         {
             if (value == null || value.Length == 0)

@@ -11,11 +11,19 @@ namespace Intuit.Spc.Foundations.Portability
 
         private SpcfStringBuilder() { }
 
+        /// <summary>
+        /// Makes an empty builder.
+        /// </summary>
+        /// <returns>The new builder.</returns>
         public static SpcfStringBuilder CreateInstance()
         {
             return new SpcfStringBuilder();
         }
 
+        /// <summary>
+        /// Adds text at the end.
+        /// </summary>
+        /// <param name="text">The text.</param>
         public virtual void Append(string text)
         {
             mBuilder.Append(text);
@@ -29,6 +37,10 @@ namespace Intuit.Spc.Foundations.Portability
             get { return mBuilder; }
         }
 
+        /// <summary>
+        /// Gives the text built so far.
+        /// </summary>
+        /// <returns>The text.</returns>
         public override string ToString()
         {
             return mBuilder.ToString();

@@ -9,13 +9,18 @@ namespace Intuit.Spc.Foundations.Portability
     public static class SpcfSystem
     {
         /// <summary>
-        /// This build runs on .NET, never on the Java platform.
+        /// Tells whether this runs on the Java platform.
         /// </summary>
+        /// <returns>False: this build runs on .NET.</returns>
         public static bool IsJavaPlatform()
         {
             return false;
         }
 
+        /// <summary>
+        /// Ends the process.
+        /// </summary>
+        /// <param name="exitCode">The process's exit code.</param>
         public static void Exit(int exitCode)
         {
             Environment.Exit(exitCode);
@@ -27,8 +32,10 @@ namespace Intuit.Spc.Foundations.Portability
         }
 
         /// <summary>
-        /// The path of a common folder, without a trailing separator.
+        /// Gives the path of a common folder.
         /// </summary>
+        /// <param name="directory">The folder.</param>
+        /// <returns>Its path, without a trailing separator.</returns>
         public static string GetCommonDirectory(SpcfCommonDirectoryEnum directory)
         {
             return Path.GetTempPath().TrimEnd(Path.DirectorySeparatorChar);

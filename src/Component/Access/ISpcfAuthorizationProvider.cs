@@ -13,6 +13,11 @@ namespace Intuit.Spc.Foundations.Component.Access
         /// </summary>
         void Initialize();
 
+        /// <summary>
+        /// Checks whether the current principal holds the permission.
+        /// </summary>
+        /// <param name="permission">The permission asked for.</param>
+        /// <returns>True when it is granted.</returns>
         bool CheckPermission(SpcfPermission permission);
 
         /// <summary>

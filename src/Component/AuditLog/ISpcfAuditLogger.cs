@@ -8,8 +8,10 @@ namespace Intuit.Spc.Foundations.Component.AuditLog
     public interface ISpcfAuditLogger
     {
         /// <summary>
-        /// Writes one entry and gives its new id.
+        /// Writes one entry for the current principal.
         /// </summary>
+        /// <param name="description">What happened.</param>
+        /// <returns>The entry's new id.</returns>
         SpcfUniqueId AuditLog(string description);
     }
 }

@@ -6,8 +6,11 @@ namespace Intuit.Spc.Foundations.Component.Context
     public interface ISpcfFeedback
     {
         /// <summary>
-        /// True to go on with the other components, false to stop the pass.
+        /// Decides whether a lifecycle pass goes on after a component failed.
         /// </summary>
+        /// <param name="errComponent">The component that failed.</param>
+        /// <param name="err">Its error.</param>
+        /// <returns>True to go on with the other components, false to stop the pass.</returns>
         bool ContinueProcessing(object errComponent, object err);
     }
 }

@@ -5,6 +5,10 @@ namespace Intuit.Spc.Foundations.Component.Event
     /// </summary>
     public interface ISpcfAppEventListener
     {
+        /// <summary>
+        /// Handles an event published for a type the listener was added for.
+        /// </summary>
+        /// <param name="e">The event.</param>
         void HandleEvent(SpcfAppEvent e);
     }
 }

@@ -5,6 +5,10 @@ namespace Intuit.Spc.Foundations.Component.Event
     /// </summary>
     public interface ISpcfAppEventPublisher
     {
+        /// <summary>
+        /// Hands the event to the listeners of its type.
+        /// </summary>
+        /// <param name="e">The event.</param>
         void PublishEvent(SpcfAppEvent e);
     }
 }

@@ -5,6 +5,10 @@ namespace Intuit.Spc.Foundations.Component.Managed
     /// </summary>
     public interface ISpcfManagedListener
     {
+        /// <summary>
+        /// Handles an event sent before or after a lifecycle change.
+        /// </summary>
+        /// <param name="e">The event.</param>
         void HandleManagedEvent(SpcfManagedEvent e);
     }
 }

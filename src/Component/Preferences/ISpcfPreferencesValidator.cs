@@ -5,6 +5,11 @@ namespace Intuit.Spc.Foundations.Component.Preferences
     /// </summary>
     public interface ISpcfPreferencesValidator
     {
+        /// <summary>
+        /// Checks the preferences as a whole.
+        /// </summary>
+        /// <param name="preferences">The preferences.</param>
+        /// <returns>True when they pass.</returns>
         bool IsValid(SpcfPreferences preferences);
     }
 }

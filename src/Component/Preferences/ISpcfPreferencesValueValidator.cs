@@ -5,8 +5,16 @@ namespace Intuit.Spc.Foundations.Component.Preferences
     /// </summary>
     public interface ISpcfPreferencesValueValidator
     {
+        /// <summary>
+        /// Checks one value.
+        /// </summary>
+        /// <param name="val">The value.</param>
+        /// <returns>True when it passes.</returns>
         bool IsValid(object val);
 
+        /// <summary>
+        /// Says why a value failed.
+        /// </summary>
         string FailureMessage { get; }
     }
 }

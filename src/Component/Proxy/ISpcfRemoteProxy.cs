@@ -8,8 +8,10 @@ namespace Intuit.Spc.Foundations.Component.Proxy
         ISpcfNode Node { get; set; }
 
         /// <summary>
-        /// Calls the remote service synchronously and gives its result.
+        /// Calls the remote service synchronously.
         /// </summary>
+        /// <param name="parameters">The call's arguments.</param>
+        /// <returns>The service's result.</returns>
         object Invoke(object[] parameters);
     }
 }

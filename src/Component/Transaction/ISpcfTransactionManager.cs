@@ -15,6 +15,10 @@ namespace Intuit.Spc.Foundations.Component.Transaction
 
         void Commit();
 
+        /// <summary>
+        /// Adds an observer that is called after each successful commit.
+        /// </summary>
+        /// <param name="observer">The observer.</param>
         void AddObserver(ISpcfTransactionManagerPostCommitObserver observer);
     }
 }

@@ -84,6 +84,10 @@ namespace Intuit.Spc.Foundations.ComponentSpecific.Transaction
             }
         }
 
+        /// <summary>
+        /// Adds an observer that is called after each successful commit.
+        /// </summary>
+        /// <param name="observer">The observer.</param>
         public override void AddObserver(ISpcfTransactionManagerPostCommitObserver observer)
         {
             SpcfParamValidator.CheckIsNotNull(observer, "observer");

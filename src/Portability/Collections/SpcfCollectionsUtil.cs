@@ -8,8 +8,9 @@ namespace Intuit.Spc.Foundations.Portability.Collections
     public static class SpcfCollectionsUtil
     {
         /// <summary>
-        /// A new list with no elements.
+        /// Makes a list with no elements.
         /// </summary>
+        /// <returns>The new list.</returns>
         public static SpcfList<T> EmptyList<T>()
         {
             return new SpcfArrayListImpl<T>();

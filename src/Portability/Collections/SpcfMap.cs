@@ -8,15 +8,28 @@ namespace Intuit.Spc.Foundations.Portability.Collections
         /// <summary>
         /// Puts the value under the key, replacing a value already there.
         /// </summary>
+        /// <param name="key">The key.</param>
+        /// <param name="value">The value.</param>
         void Add(K key, V value);
 
         /// <summary>
-        /// The value under the key, or default (null) when there is none.
+        /// Gives the value under the key.
         /// </summary>
+        /// <param name="key">The key.</param>
+        /// <returns>The value, or default (null) when there is none.</returns>
         V GetItem(K key);
 
+        /// <summary>
+        /// Tells whether a value is under the key.
+        /// </summary>
+        /// <param name="key">The key.</param>
+        /// <returns>True when one is.</returns>
         bool ContainsKey(K key);
 
+        /// <summary>
+        /// Removes the key and its value; nothing happens when the key is not there.
+        /// </summary>
+        /// <param name="key">The key.</param>
         void Remove(K key);
 
         void Clear();

@@ -8,6 +8,11 @@ namespace Intuit.Spc.Foundations.Portability.Collections
         private readonly K mKeyItem;
         private readonly V mValueItem;
 
+        /// <summary>
+        /// Holds the two values together.
+        /// </summary>
+        /// <param name="keyItem">The first value, the key.</param>
+        /// <param name="valueItem">The second value.</param>
         public SpcfPair(K keyItem, V valueItem)
         {
             mKeyItem = keyItem;

@@ -15,6 +15,8 @@ namespace Intuit.Spc.Foundations.Portability.Io
         /// <summary>
         /// Creates the folder, and those above it, when missing.
         /// </summary>
+        /// <param name="path">The folder's path.</param>
+        /// <returns>The folder.</returns>
         public static SpcfDirectory CreateDirectory(string path)
         {
             return new SpcfDirectory(System.IO.Directory.CreateDirectory(path).FullName);

@@ -12,6 +12,11 @@ namespace Intuit.Spc.Foundations.Portability.Io
             mPath = System.IO.Path.GetFullPath(path);
         }
 
+        /// <summary>
+        /// Makes the object for a file's path, without creating or emptying the file.
+        /// </summary>
+        /// <param name="path">The file's path, full or relative to the current folder.</param>
+        /// <returns>The file.</returns>
         public static SpcfFile CreateFile(string path)
         {
             SpcfParamValidator.CheckIsNotNullOrBlankString(path, "path");

@@ -7,6 +7,10 @@ namespace Intuit.Spc.Foundations.Portability.Io
     /// </summary>
     public class SpcfMemoryStream : MemoryStream
     {
+        /// <summary>
+        /// Makes a stream that reads the bytes.
+        /// </summary>
+        /// <param name="buffer">The bytes.</param>
         public SpcfMemoryStream(byte[] buffer) : base(buffer) { }
     }
 }

@@ -10,14 +10,20 @@ namespace Intuit.Spc.Foundations.Portability.Io
     {
         private readonly TextReader mTextReader;
 
+        /// <summary>
+        /// Makes a reader over a .NET text reader.
+        /// </summary>
+        /// <param name="textReader">The text reader.</param>
         protected SpcfReader(TextReader textReader)
         {
             mTextReader = textReader;
         }
 
         /// <summary>
-        /// Reads the stream as UTF-8 text.
+        /// Makes a reader of the stream's text.
         /// </summary>
+        /// <param name="stream">The stream, read as UTF-8.</param>
+        /// <returns>The reader.</returns>
         public static SpcfReader CreateInstance(SpcfMemoryStream stream)
         {
             return new SpcfReader(new StreamReader(stream, Encoding.UTF8));

@@ -9,6 +9,11 @@ namespace Intuit.Spc.Foundations.Portability.Io
     {
         private SpcfStringReader(string text) : base(new StringReader(text)) { }
 
+        /// <summary>
+        /// Makes a reader of the string's text.
+        /// </summary>
+        /// <param name="text">The text.</param>
+        /// <returns>The reader.</returns>
         public static SpcfStringReader CreateInstance(string text)
         {
             return new SpcfStringReader(text);

@@ -17,12 +17,18 @@ namespace Intuit.Spc.Foundations.Portability.Net
         /// <summary>
         /// Parses the URL; a malformed one throws UriFormatException.
         /// </summary>
+        /// <param name="url">The absolute URL's text.</param>
+        /// <returns>The URL.</returns>
         public static SpcfUrl CreateInstance(string url)
         {
             SpcfParamValidator.CheckIsNotNull(url, "url");
             return new SpcfUrl(new Uri(url, UriKind.Absolute));
         }
 
+        /// <summary>
+        /// Gives the URL as it was given.
+        /// </summary>
+        /// <returns>The URL's text.</returns>
         public override string ToString()
         {
             return mUri.OriginalString;

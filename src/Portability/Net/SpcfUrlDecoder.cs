@@ -7,6 +7,11 @@ namespace Intuit.Spc.Foundations.Portability.Net
     /// </summary>
     public static class SpcfUrlDecoder
     {
+        /// <summary>
+        /// Decodes form URL encoded text.
+        /// </summary>
+        /// <param name="text">The encoded text.</param>
+        /// <returns>The text decoded.</returns>
         public static string Decode(string text)
         {
             return WebUtility.UrlDecode(text);

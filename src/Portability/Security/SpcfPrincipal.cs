@@ -16,6 +16,13 @@ namespace Intuit.Spc.Foundations.Portability.Security
         private readonly SpcfList<SpcfRole> mRoles;
         private readonly SpcfRealm mCurrentRealm;
 
+        /// <summary>
+        /// Makes a principal; set it as <see cref="Current"/> for a thread to work on its behalf.
+        /// </summary>
+        /// <param name="id">The user's id.</param>
+        /// <param name="name">The user's name.</param>
+        /// <param name="roles">The roles the user holds.</param>
+        /// <param name="currentRealm">The realm the user works in.</param>
         public SpcfPrincipal(string id, string name, SpcfList<SpcfRole> roles, SpcfRealm currentRealm)
         {
             mId = id;
@@ -54,8 +61,9 @@ namespace Intuit.Spc.Foundations.Portability.Security
         }
 
         /// <summary>
-        /// A principal is authenticated when it carries an id.
+        /// Tells whether the principal is authenticated, which it is when it carries an id.
         /// </summary>
+        /// <returns>True when it carries an id.</returns>
         public virtual bool IsAuthenticated()
         {
             return !string.IsNullOrEmpty(mId);

@@ -7,6 +7,10 @@ namespace Intuit.Spc.Foundations.Portability.Security
     {
         private readonly string mRealmId;
 
+        /// <summary>
+        /// Makes a realm.
+        /// </summary>
+        /// <param name="realmId">The realm's id.</param>
         public SpcfRealm(string realmId)
         {
             mRealmId = realmId;

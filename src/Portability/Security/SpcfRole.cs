@@ -7,6 +7,10 @@ namespace Intuit.Spc.Foundations.Portability.Security
     {
         private readonly string mName;
 
+        /// <summary>
+        /// Makes a role.
+        /// </summary>
+        /// <param name="name">The role's name.</param>
         public SpcfRole(string name)
         {
             mName = name;

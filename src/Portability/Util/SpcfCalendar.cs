@@ -21,8 +21,9 @@ namespace Intuit.Spc.Foundations.Portability.Util
         }
 
         /// <summary>
-        /// The date and time, for example 2004-05-15 21:26:03.
+        /// Gives the date and time.
         /// </summary>
+        /// <returns>The date and time, for example 2004-05-15 21:26:03.</returns>
         public override string ToString()
         {
             return mDateTime.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture);

@@ -11,26 +11,36 @@ namespace Intuit.Spc.Foundations.PortabilitySpecific.Collections
     {
         private readonly List<T> mItems;
 
+        /// <summary>
+        /// Makes an empty list.
+        /// </summary>
         public SpcfArrayListImpl()
         {
             mItems = new List<T>();
         }
 
+        /// <summary>
+        /// Makes an empty list with room for a number of elements.
+        /// </summary>
+        /// <param name="capacity">The number of elements it holds before it grows.</param>
         public SpcfArrayListImpl(int capacity)
         {
             mItems = new List<T>(capacity);
         }
 
+        /// <inheritdoc/>
         public virtual void Add(T item)
         {
             mItems.Add(item);
         }
 
+        /// <inheritdoc/>
         public virtual bool Contains(T item)
         {
             return mItems.Contains(item);
         }
 
+        /// <inheritdoc/>
         public virtual int Size
         {
             get { return mItems.Count; }
@@ -44,21 +54,25 @@ namespace Intuit.Spc.Foundations.PortabilitySpecific.Collections
             get { return new SpcfListIterator<T>(mItems); }
         }
 
+        /// <inheritdoc/>
         public virtual T GetItem(int index)
         {
             return mItems[index];
         }
 
+        /// <inheritdoc/>
         public virtual void Remove(T item)
         {
             mItems.Remove(item);
         }
 
+        /// <inheritdoc/>
         public virtual void Clear()
         {
             mItems.Clear();
         }
 
+        /// <inheritdoc/>
         public virtual SpcfArrayList<T> Clone()
         {
             SpcfArrayListImpl<T> clone = new SpcfArrayListImpl<T>(mItems.Count);
@@ -66,6 +80,7 @@ namespace Intuit.Spc.Foundations.PortabilitySpecific.Collections
             return clone;
         }
 
+        /// <inheritdoc/>
         public virtual IEnumerator<T> GetEnumerator()
         {
             return mItems.GetEnumerator();
@@ -90,11 +105,13 @@ namespace Intuit.Spc.Foundations.PortabilitySpecific.Collections
             mItems = items;
         }
 
+        /// <inheritdoc/>
         public virtual bool HasNext()
         {
             return mNext < mItems.Count;
         }
 
+        /// <inheritdoc/>
         public virtual T Next()
         {
             return mItems[mNext++];

@@ -10,16 +10,22 @@ namespace Intuit.Spc.Foundations.PortabilitySpecific.Collections
     {
         private readonly Dictionary<K, V> mItems;
 
+        /// <summary>
+        /// Makes an empty map with room for a number of entries.
+        /// </summary>
+        /// <param name="capacity">The number of entries it holds before it grows.</param>
         public SpcfHashMapImpl(int capacity)
         {
             mItems = new Dictionary<K, V>(capacity);
         }
 
+        /// <inheritdoc/>
         public virtual void Add(K key, V value)
         {
             mItems[key] = value;
         }
 
+        /// <inheritdoc/>
         public virtual V GetItem(K key)
         {
             V value;
@@ -27,36 +33,43 @@ namespace Intuit.Spc.Foundations.PortabilitySpecific.Collections
             return value;
         }
 
+        /// <inheritdoc/>
         public virtual bool ContainsKey(K key)
         {
             return mItems.ContainsKey(key);
         }
 
+        /// <inheritdoc/>
         public virtual void Remove(K key)
         {
             mItems.Remove(key);
         }
 
+        /// <inheritdoc/>
         public virtual void Clear()
         {
             mItems.Clear();
         }
 
+        /// <inheritdoc/>
         public virtual int Size
         {
             get { return mItems.Count; }
         }
 
+        /// <inheritdoc/>
         public virtual SpcfCollection<K> KeyList
         {
             get { return Snapshot(mItems.Keys); }
         }
 
+        /// <inheritdoc/>
         public virtual SpcfCollection<V> ValueList
         {
             get { return Snapshot(mItems.Values); }
         }
 
+        /// <inheritdoc/>
         public virtual ISpcfIterator<SpcfPair<K, V>> Iterator
         {
             get

@@ -6,8 +6,10 @@ namespace Intuit.Spc.Foundations.Primary.Config
     public interface ISpcfConfiguration
     {
         /// <summary>
-        /// The entry under the key, as text.
+        /// Gives an entry as text.
         /// </summary>
+        /// <param name="key">The entry's key.</param>
+        /// <returns>The entry's text.</returns>
         /// <exception cref="SpcfConfigEntryMissingException">If there is no such entry.</exception>
         string GetString(string key);
     }

@@ -23,8 +23,10 @@ namespace Intuit.Spc.Foundations.Primary.Config
         }
 
         /// <summary>
-        /// The module's entries; a module with no file has none.
+        /// Reads a module's entries.
         /// </summary>
+        /// <param name="moduleId">The module's id.</param>
+        /// <returns>The module's entries; a module with no file has none.</returns>
         /// <exception cref="SpcfConfigModuleException">If the file cannot be read or parsed.</exception>
         public virtual ISpcfConfiguration GetConfiguration(string moduleId)
         {
@@ -53,6 +55,8 @@ namespace Intuit.Spc.Foundations.Primary.Config
         /// <summary>
         /// Writes the module's file anew with the configuration's entries.
         /// </summary>
+        /// <param name="moduleId">The module's id.</param>
+        /// <param name="configuration">The entries to store, the module's whole content.</param>
         /// <exception cref="SpcfConfigModuleException">If the file cannot be written.</exception>
         public virtual void StoreConfiguration(string moduleId, ISpcfImmutableConfiguration configuration)
         {

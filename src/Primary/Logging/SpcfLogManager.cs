@@ -12,11 +12,21 @@ namespace Intuit.Spc.Foundations.Primary.Logging
     {
         private static readonly Assembly sRepositoryAssembly = typeof(SpcfLogManager).Assembly;
 
+        /// <summary>
+        /// Gives the logger of a name.
+        /// </summary>
+        /// <param name="name">The logger's name.</param>
+        /// <returns>The logger.</returns>
         public static SpcfLogger GetLogger(string name)
         {
             return new SpcfLogger(LogManager.GetLogger(sRepositoryAssembly, name));
         }
 
+        /// <summary>
+        /// Gives the logger named after a type.
+        /// </summary>
+        /// <param name="type">The type, whose full name names the logger.</param>
+        /// <returns>The logger.</returns>
         public static SpcfLogger GetLogger(Type type)
         {
             return GetLogger(type.FullName);

@@ -24,6 +24,10 @@ namespace Intuit.Spc.Foundations.Primary.Serialization
 
         private SpcfXmlBinder() { }
 
+        /// <summary>
+        /// Makes a binder.
+        /// </summary>
+        /// <returns>The binder.</returns>
         public static SpcfXmlBinder CreateInstance()
         {
             return new SpcfXmlBinder();
@@ -35,11 +39,24 @@ namespace Intuit.Spc.Foundations.Primary.Serialization
             set { mDataInjector = value; }
         }
 
+        /// <summary>
+        /// Writes an object as XML, recording types by their assembly-qualified names.
+        /// </summary>
+        /// <param name="writer">The writer that receives the XML.</param>
+        /// <param name="obj">The object; may be null.</param>
+        /// <param name="linkResolver">The link resolver; this binder writes no links.</param>
         public virtual void Serialize(SpcfXmlWriter writer, object obj, ISpcfLinkResolver linkResolver)
         {
             Serialize(writer, obj, linkResolver, SpcfXmlDefaultNamespaceResolver.CreateInstance());
         }
 
+        /// <summary>
+        /// Writes an object as XML, recording types by the names the resolver gives.
+        /// </summary>
+        /// <param name="writer">The writer that receives the XML.</param>
+        /// <param name="obj">The object; may be null.</param>
+        /// <param name="linkResolver">The link resolver; this binder writes no links.</param>
+        /// <param name="namespaceResolver">Names the types.</param>
         public virtual void Serialize(SpcfXmlWriter writer, object obj, ISpcfLinkResolver linkResolver, SpcfXmlDefaultNamespaceResolver namespaceResolver)
         {
             using (XmlWriter xmlWriter = writer.CreateWriter())
@@ -48,11 +65,24 @@ namespace Intuit.Spc.Foundations.Primary.Serialization
             }
         }
 
+        /// <summary>
+        /// Reads back an object written with assembly-qualified type names.
+        /// </summary>
+        /// <param name="reader">The XML.</param>
+        /// <param name="linkResolver">The link resolver; this binder reads no links.</param>
+        /// <returns>The object, of the types recorded; may be null.</returns>
         public virtual object Deserialize(SpcfXmlReader reader, ISpcfLinkResolver linkResolver)
         {
             return Deserialize(reader, linkResolver, SpcfXmlDefaultNamespaceResolver.CreateInstance());
         }
 
+        /// <summary>
+        /// Reads back an object written with the type names the resolver gives.
+        /// </summary>
+        /// <param name="reader">The XML.</param>
+        /// <param name="linkResolver">The link resolver; this binder reads no links.</param>
+        /// <param name="namespaceResolver">Finds the types by their recorded names.</param>
+        /// <returns>The object, of the types recorded; may be null.</returns>
         public virtual object Deserialize(SpcfXmlReader reader, ISpcfLinkResolver linkResolver, SpcfXmlDefaultNamespaceResolver namespaceResolver)
         {
             XmlDocument document = new XmlDocument();

@@ -10,19 +10,30 @@ namespace Intuit.Spc.Foundations.Primary.Xml
     {
         protected SpcfXmlDefaultNamespaceResolver() { }
 
+        /// <summary>
+        /// Makes a resolver that records assembly-qualified names.
+        /// </summary>
+        /// <returns>The resolver.</returns>
         public static SpcfXmlDefaultNamespaceResolver CreateInstance()
         {
             return new SpcfXmlDefaultNamespaceResolver();
         }
 
+        /// <summary>
+        /// Gives the name under which XML records a type.
+        /// </summary>
+        /// <param name="type">The type.</param>
+        /// <returns>Its assembly-qualified name.</returns>
         public virtual string GetTypeName(Type type)
         {
             return type.AssemblyQualifiedName;
         }
 
         /// <summary>
-        /// The type of a recorded name; an unknown name throws.
+        /// Gives the type of a recorded name; an unknown name throws.
         /// </summary>
+        /// <param name="typeName">The recorded name.</param>
+        /// <returns>The type.</returns>
         public virtual Type GetType(string typeName)
         {
             return Type.GetType(typeName, true);

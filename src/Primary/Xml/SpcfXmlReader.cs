@@ -15,6 +15,12 @@ namespace Intuit.Spc.Foundations.Primary.Xml
             mReader = reader;
         }
 
+        /// <summary>
+        /// Makes an XML reader of a text reader.
+        /// </summary>
+        /// <param name="settings">How to read; the defaults read any well-formed document.</param>
+        /// <param name="reader">The text to read.</param>
+        /// <returns>The XML reader.</returns>
         public static SpcfXmlReader CreateInstance(SpcfXmlReaderSettings settings, SpcfReader reader)
         {
             return new SpcfXmlReader(XmlReader.Create(reader.TextReader, new XmlReaderSettings()));

@@ -16,6 +16,11 @@ namespace Intuit.Spc.Foundations.Primary.Xml
             mTarget = target;
         }
 
+        /// <summary>
+        /// Makes a writer into the builder.
+        /// </summary>
+        /// <param name="target">The builder that receives the XML.</param>
+        /// <returns>The writer.</returns>
         public static SpcfXmlWriter CreateInstance(SpcfStringBuilder target)
         {
             return new SpcfXmlWriter(target);

@@ -24,6 +24,8 @@ namespace Intuit.Spc.Foundations.PrimarySpecific.Logging
         /// Applies the log4net XML to the library's repository, unless a configuration has already
         /// passed <see cref="ValidateSecurityLogging"/>.
         /// </summary>
+        /// <param name="xml">The log4net configuration.</param>
+        /// <param name="minLevel">The level that <see cref="ValidateSecurityLogging"/> requires a logger to log at.</param>
         /// <exception cref="SpcfSecurityLoggingConfigurationException">If the XML does not parse, or a
         /// validated configuration is already in force.</exception>
         public static void SetSecurityLoggingConfiguration(string xml, SpcfLevel minLevel)

@@ -15,8 +15,10 @@ namespace Intuit.Spc.Foundations.Component.Proxy.Client
         ISpcfXmlBinderDataInjector DataInjector { get; set; }
 
         /// <summary>
-        /// Sends the message and gives the response.
+        /// Sends the message to the URL with the operation.
         /// </summary>
+        /// <param name="xml">The message.</param>
+        /// <returns>The response's text.</returns>
         string Send(string xml);
     }
 }

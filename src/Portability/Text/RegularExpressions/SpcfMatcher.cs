@@ -18,8 +18,9 @@ namespace Intuit.Spc.Foundations.Portability.Text.RegularExpressions
         }
 
         /// <summary>
-        /// Moves to the next match anywhere in the text; false when there is none.
+        /// Moves to the next match anywhere in the text.
         /// </summary>
+        /// <returns>False when there is none.</returns>
         public virtual bool Find()
         {
             mMatch = mMatch == null ? mRegex.Match(mInput) : mMatch.NextMatch();

@@ -10,16 +10,27 @@ namespace Intuit.Spc.Foundations.Primary.Config.Util
     {
         private readonly SpcfMap<String, Object> mEntries = SpcfHashMap<Object, Object>.CreateInstance<String, Object>();
 
+        /// <summary>
+        /// Puts a value under the key, replacing a value already there.
+        /// </summary>
+        /// <param name="key">The entry's key.</param>
+        /// <param name="value">The value.</param>
         public virtual void SetEntry(string key, object value)
         {
             mEntries.Add(key, value);
         }
 
+        /// <summary>
+        /// Puts text under the key, replacing a value already there.
+        /// </summary>
+        /// <param name="key">The entry's key.</param>
+        /// <param name="value">The text.</param>
         public virtual void SetString(string key, string value)
         {
             mEntries.Add(key, value);
         }
 
+        /// <inheritdoc/>
         public virtual string GetString(string key)
         {
             if (!mEntries.ContainsKey(key))

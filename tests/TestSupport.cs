@@ -79,13 +79,11 @@ namespace Intuit.Spc.Foundations.Tests
     }
 
     /// <summary>
-    /// A component with a value, a number, a ref and a default flag, as definitions set them.
+    /// A component with a value, a ref and a default flag, as definitions set them.
     /// </summary>
     public class TestComponent : Intuit.Spc.Foundations.Component.ISpcfComponent
     {
         public string Label { get; set; }
-
-        public int Count { get; set; }
 
         public TestComponent Peer { get; set; }
 

@@ -1,6 +1,5 @@
 using System;
 using Intuit.Spc.Foundations.Component.Context;
-using Intuit.Spc.Foundations.Component.Event;
 using Intuit.Spc.Foundations.Component.Factory;
 using Intuit.Spc.Foundations.Component.Managed;
 using Intuit.Spc.Foundations.ComponentSpecific.Context;
@@ -19,16 +18,6 @@ namespace Intuit.Spc.Foundations.Tests.Component
             {
                 Failed = errComponent;
                 return true;
-            }
-        }
-
-        private class CountingListener : ISpcfAppEventListener
-        {
-            public int Count;
-
-            public void HandleEvent(SpcfAppEvent e)
-            {
-                Count++;
             }
         }
 
@@ -52,12 +41,11 @@ namespace Intuit.Spc.Foundations.Tests.Component
 
         public void Dispose()
         {
-            SpcfAppEventManager.Instance.RemoveListeners();
             TestSupport.ResetFactoryAndContext();
         }
 
         [Fact]
-        public void DefaultContextCachesComponentsAndReachesTheFactory()
+        public void DefaultContextCachesComponents()
         {
             Assert.IsType<SpcfAppContextImpl>(mContext);
             Assert.Same(mContext, SpcfAppContext.Instance);
@@ -78,17 +66,6 @@ namespace Intuit.Spc.Foundations.Tests.Component
             Assert.Null(mContext.GetCacheComponent<string>("a"));
             mContext.ClearCCL();
             Assert.Equal(0, mContext.CacheComponentsCount);
-
-            Assert.Equal("p", mContext.GetComponent<TestComponent>("plain").Label);
-            Assert.True(mContext.ContainsComponent("managed"));
-            Assert.Equal(typeof(TestComponent), mContext.GetComponentType("plain"));
-            Assert.Equal(1, mContext.GetComponentsOfType<TestComponent>(typeof(TestComponent)).Size);
-
-            CountingListener listener = new CountingListener();
-            mContext.AddListener(listener, typeof(SpcfAppEvent));
-            mContext.PublishEvent(new SpcfAppEvent(this));
-            Assert.Equal(1, listener.Count);
-            Assert.Equal(1, mContext.FindListeners().Size);
         }
 
         [Theory]

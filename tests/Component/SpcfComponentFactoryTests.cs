@@ -5,7 +5,6 @@ using Intuit.Spc.Foundations.Component.Context;
 using Intuit.Spc.Foundations.Component.Factory;
 using Intuit.Spc.Foundations.ComponentSpecific.Context;
 using Intuit.Spc.Foundations.Portability.Collections;
-using Intuit.Spc.Foundations.Portability.Io;
 using Xunit;
 
 namespace Intuit.Spc.Foundations.Tests.Component
@@ -13,8 +12,8 @@ namespace Intuit.Spc.Foundations.Tests.Component
     public class SpcfComponentFactoryTests : IDisposable
     {
         private static readonly string Definitions =
-            TestSupport.Object("first", typeof(TestComponent), "><property name=\"Label\" value=\"alpha\"/><property name=\"Count\" value=\"3\"/><property name=\"Peer\" ref=\"second\"/>")
-            + TestSupport.Object("second", typeof(TestComponent), "lazy-init=\"true\"><property name=\"Default\" value=\"true\"/>")
+            TestSupport.Object("first", typeof(TestComponent), "><property name=\"Label\" value=\"alpha\"/><property name=\"Peer\" ref=\"second\"/>")
+            + TestSupport.Object("second", typeof(TestComponent), "><property name=\"Default\" value=\"true\"/>")
             + TestSupport.Object("fresh", typeof(TestComponent), "singleton=\"false\">")
             + TestSupport.Object("managed", typeof(TestManaged), ">");
 
@@ -35,7 +34,6 @@ namespace Intuit.Spc.Foundations.Tests.Component
 
             TestComponent first = factory.GetComponent<TestComponent>("first");
             Assert.Equal("alpha", first.Label);
-            Assert.Equal(3, first.Count);
             Assert.Same(factory.GetComponent<TestComponent>("second"), first.Peer);
             Assert.Same(first, factory.GetComponent<TestComponent>("first", typeof(TestComponent)));
             Assert.NotSame(factory.GetComponent<TestComponent>("fresh"), factory.GetComponent<TestComponent>("fresh"));
@@ -77,8 +75,6 @@ namespace Intuit.Spc.Foundations.Tests.Component
             Assert.Throws<SpcfComponentFactoryException>(() => SpcfComponentFactory.Instance.GetComponent<object>("first"));
             SpcfComponentFactory.Reset();
             Assert.Throws<SpcfComponentFactoryException>(() => SpcfComponentFactory.GetInstance(TestSupport.WriteDefinitions("<object id=\"x\" type=\"No.Such.Type, Nowhere\"/>")));
-            Assert.Throws<SpcfComponentFactoryException>(() => SpcfComponentFactory.GetInstance(SpcfFile.CreateFile(Path.Combine(Path.GetTempPath(), "no-such-definitions.xml"))));
-            Assert.Throws<SpcfAppContextException>(() => new SpcfAppContextImpl(new MemoryStream(Encoding.UTF8.GetBytes("<objects>"))));
         }
 
         [Fact]

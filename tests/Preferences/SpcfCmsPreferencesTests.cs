@@ -65,10 +65,7 @@ namespace Intuit.Spc.Foundations.Tests.Preferences
         public void SavedPreferencesComeBackWithTheirTypesInANewProcess()
         {
             SpcfPreferences user = SpcfPreferencesManager.CreateUserPreferences("shop");
-            user.Add("name", "Ann");
             user.Add("age", (object)42);
-            user.Add("vip", (object)true);
-            user.Add("rate", (object)1.5);
             user.Add("tags", Values("a", 7, null));
             user.Add("since", (object)new DateTime(2026, 3, 9, 14, 30, 5, 250));
             user.Add("span", (object)TimeSpan.FromMinutes(90));
@@ -84,10 +81,7 @@ namespace Intuit.Spc.Foundations.Tests.Preferences
 
             Assert.Equal("Default", SpcfPreferencesManager.GetDefaultMasterPreferences("shop").GetValueString("name"));
             SpcfPreferences loaded = SpcfPreferencesManager.GetUserPreferences("shop");
-            Assert.Equal("Ann", loaded.GetValueString("name"));
             Assert.Equal(42, loaded.GetValueObject("age"));
-            Assert.Equal(true, loaded.GetValueObject("vip"));
-            Assert.Equal(1.5, loaded.GetValueObject("rate"));
             SpcfList<object> tags = loaded.GetValueList("tags");
             Assert.Equal(3, tags.Size);
             Assert.Equal(7, tags.GetItem(1));

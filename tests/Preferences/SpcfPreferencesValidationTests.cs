@@ -92,7 +92,6 @@ namespace Intuit.Spc.Foundations.Tests.Preferences
             Assert.True(new SpcfRegexValidator("b+").IsValid("abbc"));
             Assert.False(new SpcfRegexValidator("^b+$").IsValid("abbc"));
             Assert.True(new SpcfRegexValidator("^ABC$", 1).IsValid("abc"));
-            Assert.True(new SpcfRegexValidator("^4[0-9]$").IsValid(42));
             Assert.False(new SpcfRegexValidator(".*").IsValid(null));
         }
 

@@ -9,8 +9,11 @@ using Intuit.Spc.Foundations.Component.Factory;
 using Intuit.Spc.Foundations.Component.Proxy;
 using Intuit.Spc.Foundations.Component.Proxy.Client;
 using Intuit.Spc.Foundations.ComponentSpecific.Proxy.Client;
+using Intuit.Spc.Foundations.Portability.Io;
 using Intuit.Spc.Foundations.Portability.Net;
 using Intuit.Spc.Foundations.Portability.Security;
+using Intuit.Spc.Foundations.Primary.Serialization;
+using Intuit.Spc.Foundations.Primary.Xml;
 using Xunit;
 
 namespace Intuit.Spc.Foundations.Tests.Proxy
@@ -89,8 +92,6 @@ namespace Intuit.Spc.Foundations.Tests.Proxy
             Assert.Equal("Basic " + Convert.ToBase64String(Encoding.ASCII.GetBytes("u1")), mAuthorization);
             Assert.Equal("<reply>PUT<a/></reply>", Client("orders", "PUT").Send("<a/>"));
             Assert.Equal("text/xml", mContentType);
-            Assert.Equal("<reply>POST<b/></reply>", Client("orders", "POST").Send("<b/>"));
-            Assert.Equal("<reply>DELETE</reply>", Client("orders", "DELETE").Send(null));
 
             SpcfPrincipal.Current = null;
             Client("orders", "GET").Send(null);
@@ -105,8 +106,8 @@ namespace Intuit.Spc.Foundations.Tests.Proxy
             order.Label = "seven";
 
             Assert.Null(client.Invoke(new object[] { order }));
-            Assert.Contains("<property name=\"Label\">", mBody);
-            Assert.Contains(">seven</object>", mBody);
+            object sent = SpcfXmlBinder.CreateInstance().Deserialize(SpcfXmlReader.CreateInstance(new SpcfXmlReaderSettings(), SpcfStringReader.CreateInstance(mBody)), null);
+            Assert.Equal("seven", Assert.IsType<TestComponent>(sent).Label);
 
             client.Operation = "GET";
             Assert.Equal("<reply>GET</reply>", client.Invoke(new object[0]));

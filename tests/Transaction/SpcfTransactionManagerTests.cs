@@ -94,9 +94,9 @@ namespace Intuit.Spc.Foundations.Tests.Transaction
             Assert.Equal(1, observer.Commits);
             Assert.Null(System.Transactions.Transaction.Current);
 
-            manager.Transaction.Begin();
+            manager.Begin();
             Resource rolledBack = Enlist();
-            manager.Transaction.Rollback();
+            manager.Rollback();
             Assert.Equal("rolled back", rolledBack.Outcome);
             Assert.Equal(SpcfTransactionStatus.RolledBack, manager.Status);
             Assert.Equal(1, observer.Commits);

@@ -1,4 +1,6 @@
 using System;
+using System.Threading;
+using System.Threading.Tasks;
 using Intuit.Spc.Foundations.Component.Access;
 using Intuit.Spc.Foundations.Component.Factory;
 using Intuit.Spc.Foundations.ComponentSpecific.Access;
@@ -8,6 +10,33 @@ using Xunit;
 
 namespace Intuit.Spc.Foundations.Tests.Access
 {
+    /// <summary>
+    /// A provider whose Initialize waits for the test, and which grants only once initialized.
+    /// </summary>
+    public class GatedAuthorizationProvider : ISpcfAuthorizationProvider
+    {
+        public static readonly ManualResetEventSlim Entered = new ManualResetEventSlim();
+        public static readonly ManualResetEventSlim Release = new ManualResetEventSlim();
+        private volatile bool mInitialized;
+
+        public void Initialize()
+        {
+            Entered.Set();
+            Release.Wait();
+            mInitialized = true;
+        }
+
+        public bool CheckPermission(SpcfPermission permission)
+        {
+            return mInitialized;
+        }
+
+        public SpcfList<SpcfPermission> Permissions
+        {
+            get { return null; }
+        }
+    }
+
     public class SpcfAuthorizationManagerTests : IDisposable
     {
         private const string ModuleId = "SpcfMockXmlAuthorizationData_2_1";
@@ -105,6 +134,18 @@ namespace Intuit.Spc.Foundations.Tests.Access
 
             Assert.True(SpcfAuthorizationManager.CheckPermission(new SpcfPermission("Anything")));
             Assert.Equal(0, SpcfAuthorizationManager.Permissions.Size);
+        }
+
+        [Fact]
+        public void AnotherThreadWaitsUntilTheProviderIsLoaded()
+        {
+            Configure(typeof(GatedAuthorizationProvider), "");
+            Task<bool> first = Task.Factory.StartNew(() => SpcfAuthorizationManager.CheckPermission(new SpcfPermission("A")), TaskCreationOptions.LongRunning);
+            Assert.True(GatedAuthorizationProvider.Entered.Wait(5000));
+
+            Task.Delay(200).ContinueWith(delay => GatedAuthorizationProvider.Release.Set());
+            Assert.True(SpcfAuthorizationManager.CheckPermission(new SpcfPermission("A")));
+            Assert.True(first.Result);
         }
 
         [Fact]

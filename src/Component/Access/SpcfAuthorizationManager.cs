@@ -71,24 +71,26 @@ namespace Intuit.Spc.Foundations.Component.Access
 						{
 							try
 							{
+								SpcfAuthorizationManager instance;
 								try
 								{
 									// If the factory has no component under this key or cannot
 									// build it, control falls to the built-in default
 									// implementation instead of failing.
-									sInstance = SpcfComponentFactory.Instance.GetComponent<SpcfAuthorizationManager>(SpcfAuthorizationManagerInstanceKey);
+									instance = SpcfComponentFactory.Instance.GetComponent<SpcfAuthorizationManager>(SpcfAuthorizationManagerInstanceKey);
 								}
 								catch (Exception)
 								{
 									sLogger.Info("Authorization Manager is not swapped out or Component Factory failed, so creating the default Authorization Manager Instance");
-									// This assigns sInstance itself, so the provider load below
-									// runs on whichever implementation was chosen.
-									CreateDefaultImplementation();
+									instance = CreateDefaultImplementation();
 								}
 
 								// The provider is loaded only after the manager is created, and
 								// for either path. A failure here is handled by the outer catch.
-								sInstance.LoadAuthorizationProvider();
+								// The manager is published only once its provider is loaded, so
+								// the unlocked outer check never hands out a half set up one.
+								instance.LoadAuthorizationProvider();
+								sInstance = instance;
 								return sInstance;
 							}
 							catch (Exception ex)
@@ -225,7 +227,7 @@ namespace Intuit.Spc.Foundations.Component.Access
         private static readonly String SyncObj = string.Copy("SpcfAuthorizationManager-Sync-Object");
 
         // Load the default Authorization Manager Implementation
-        private static void CreateDefaultImplementation()
+        private static SpcfAuthorizationManager CreateDefaultImplementation()
         {
             string assemblyfullname = null;
             string componentClassName = null;
@@ -249,7 +251,7 @@ namespace Intuit.Spc.Foundations.Component.Access
             }
             // The cast throws if the named type does not derive from SpcfAuthorizationManager.
             // Instance then treats that as a creation failure.
-            sInstance = (SpcfAuthorizationManager) SpcfClass.CreateInstanceFromName(assemblyfullname, componentClassName);            
+            return (SpcfAuthorizationManager) SpcfClass.CreateInstanceFromName(assemblyfullname, componentClassName);            
         }
 
 		// Load the Authorization Provider

@@ -22,12 +22,17 @@ namespace Intuit.Spc.Foundations.Tests.Component
             public SpcfAppEvent Last;
             public int Count;
             public bool Fail;
+            public bool Leave;
 
             public void HandleEvent(SpcfAppEvent e)
             {
                 if (Fail)
                 {
                     throw new InvalidOperationException("listener failed");
+                }
+                if (Leave)
+                {
+                    SpcfAppEventManager.Instance.RemoveListener(this);
                 }
                 Last = e;
                 Count++;
@@ -85,6 +90,14 @@ namespace Intuit.Spc.Foundations.Tests.Component
 
             mManager.PublishEvent(new OrderPlaced(null));
             Assert.Equal(0, second.Count);
+
+            RecordingListener leaving = new RecordingListener { Leave = true };
+            mManager.AddListener(leaving, typeof(OrderPlaced));
+            mManager.AddListener(second, typeof(OrderPlaced));
+            mManager.PublishEvent(new OrderPlaced(null));
+            Assert.Equal(1, leaving.Count);
+            Assert.Equal(1, second.Count);
+            Assert.Equal(1, mManager.FindListeners().Size);
         }
 
         [Fact]

@@ -252,7 +252,9 @@ namespace Intuit.Spc.Foundations.Component.Event
 				SpcfArrayList<ISpcfAppEventListener> listenersCol = mEventTypesVsEventListeners.GetItem(e.GetType());
 				if (listenersCol != null)
 				{
-					Intuit.Spc.Foundations.Portability.Collections.ISpcfIterator<ISpcfAppEventListener> iter = listenersCol.Iterator;
+					// A copy is walked, so a handler may add or remove listeners without the walk
+					// skipping or repeating any of those registered when the event was published.
+					Intuit.Spc.Foundations.Portability.Collections.ISpcfIterator<ISpcfAppEventListener> iter = listenersCol.Clone().Iterator;
 					while (iter.HasNext())
 					{
 						ISpcfAppEventListener listener = iter.Next();

@@ -48,12 +48,14 @@ namespace Intuit.Spc.Foundations.Tests.Preferences
         public void ValidateListsEveryFailureUnlessAskedToStopAtTheFirst()
         {
             SpcfPreferences prefs = new SpcfPreferences();
+            prefs.Add("count", (object)0);
+            prefs.GetValueValidatorList("count").Add(new SpcfRangeValidator<int>(0, false, 20, false));
             SpcfList<object> values = SpcfArrayList<object>.CreateInstance<object>();
-            values.Add(0);
             values.Add(20);
             prefs.Add("count", values);
-            prefs.GetValueValidatorList("count").Add(new SpcfRangeValidator<int>(0, false, 20, false));
+            prefs.Add("count", (object)10);
             prefs.ValidatorList.Add(new NonEmptyValidator());
+            Assert.Equal(3, prefs.GetValueList("count").Size);
 
             Assert.Equal(2, prefs.Validate().Size);
             Assert.Equal(1, prefs.Validate(true).Size);

@@ -253,12 +253,16 @@ namespace Intuit.Spc.Foundations.Component.Preferences
         {
             SpcfParamValidator.CheckIsNotNullOrBlankString(key, "key");
 
-            // A new single-item list always replaces any existing list, so this overload replaces
-            // the values instead of appending, and it also drops the key's value validators.
-            SpcfArrayList<object> valueList = SpcfArrayList<object>.CreateInstance<object>(SpcfClass.CreateInstance(typeof(object)));
+            // The value is appended to the key's list, which keeps its value validators; only a
+            // key without a list gets a new one and an empty validator list.
+            SpcfList<object> valueList = mValues.GetItem(key);
+            if (valueList == null)
+            {
+                valueList = SpcfArrayList<object>.CreateInstance<object>(SpcfClass.CreateInstance(typeof(object)));
+                mValues.Add(key, valueList);
+                mValueValidators.Add(key, SpcfArrayList<object>.CreateInstance<ISpcfPreferencesValueValidator>());
+            }
             valueList.Add(val);
-            mValues.Add(key, valueList);
-            mValueValidators.Add(key, SpcfArrayList<object>.CreateInstance<ISpcfPreferencesValueValidator>());
             mSerializationMap.Add(key, true);
         }
 
@@ -273,8 +277,20 @@ namespace Intuit.Spc.Foundations.Component.Preferences
             SpcfParamValidator.CheckIsNotNullOrBlankString(key, "key");
             SpcfParamValidator.CheckIsNotNull(valueList, "valueList");
 
-            // The caller's list is stored directly, so later changes to that list change these
-            // preferences.
+            // For a key that has a list, the items are appended to it and its value validators
+            // are kept. Otherwise the caller's list is stored directly, so later changes to that
+            // list change these preferences.
+            SpcfList<object> values = mValues.GetItem(key);
+            if (values != null)
+            {
+                int size = valueList.Size;
+                for (int i = 0; i < size; i++)
+                {
+                    values.Add(valueList.GetItem(i));
+                }
+                mSerializationMap.Add(key, true);
+                return;
+            }
             mValues.Add(key, valueList);
             mValueValidators.Add(key, SpcfArrayList<object>.CreateInstance<ISpcfPreferencesValueValidator>());
             mSerializationMap.Add(key, true);

@@ -1,4 +1,5 @@
 using System;
+using System.Reflection;
 using Intuit.Spc.Foundations.Component.Factory;
 using Intuit.Spc.Foundations.Component.Preferences;
 using Intuit.Spc.Foundations.Portability;
@@ -140,10 +141,14 @@ namespace Intuit.Spc.Foundations.Tests.Preferences
             mProvider.Delete("p", first);
             Assert.False(mProvider.Exists("p", first));
             SpcfCmsPreferencesProvider.TestOnlyResetInstance();
+            mProvider.SetEntries("q", first, new SpcfPreferencesEntries(replaced, null));
+            SpcfCmsPreferencesProvider.TestOnlyResetInstance();
             Assert.True(mProvider.Exists("p", second));
+            SpcfCmsPreferencesProvider.TestOnlyResetInstance();
             mProvider.Delete("p");
             SpcfCmsPreferencesProvider.TestOnlyResetInstance();
             Assert.False(mProvider.Exists("p", second));
+            Assert.True(mProvider.Exists("q", first));
             Assert.Throws<SpcfPreferencesDataNotFoundException>(() => mProvider.GetEntries("p", second));
         }
 
@@ -153,9 +158,13 @@ namespace Intuit.Spc.Foundations.Tests.Preferences
             string id = "versioned-" + Guid.NewGuid().ToString("N");
             Assert.Null(mProvider.GetVersionId(id));
             mProvider.SetVersionId(id, "2.0");
+            mProvider.SetVersionId("kept", "1.0");
             Assert.Equal("2.0", mProvider.GetVersionId(id));
-            mProvider.Delete(id);
+            // A new process: nothing of the store is cached yet.
+            typeof(SpcfCmsPreferencesProvider).GetField("sCmsDataCache", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+            new SpcfCmsPreferencesProvider().Delete(id);
             Assert.Null(mProvider.GetVersionId(id));
+            Assert.Equal("1.0", mProvider.GetVersionId("kept"));
 
             SpcfPreferencesContext concrete = Context(SpcfPreferencesTypeEnum.DefaultMasterPreferences, null);
             SpcfPreferencesContext wildcard = Context(SpcfPreferencesTypeEnum.DefaultMasterPreferences, null);

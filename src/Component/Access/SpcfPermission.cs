@@ -72,8 +72,9 @@ namespace Intuit.Spc.Foundations.Component.Access
 		/// <returns>Hashcode for this object.</returns>
 		public override int GetHashCode()
 		{
-			// The hash uses the same identifier as Equals, so equal permissions hash alike.
-			return mIdentifier.GetHashCode();
+			// The hash uses the same identifier as Equals, so equal permissions hash alike; a
+			// null identifier hashes to 0.
+			return mIdentifier == null ? 0 : mIdentifier.GetHashCode();
 		}
 	}
 }

@@ -142,9 +142,8 @@ namespace Intuit.Spc.Foundations.ComponentSpecific.Access
 				SpcfList<SpcfRole> roles = user.Roles;
 				SpcfList<SpcfPermission> effectivePermissions =  SpcfArrayList<object>.CreateInstance<SpcfPermission>();
 
-				// Roles is not checked for null here, unlike CheckPermission, so a user with null
-				// Roles throws.
-				for (int i = 0; i < roles.Size; i++)
+				// A user with null Roles gets an empty list, as CheckPermission refuses such a user.
+				for (int i = 0; roles != null && i < roles.Size; i++)
 				{
 					SpcfList<string> effectivePermissionsForRole = this.GetEffectivePermissionsForRole(roles.GetItem(i).Name);
 					foreach (string permissionName in effectivePermissionsForRole)

@@ -277,18 +277,16 @@ namespace Intuit.Spc.Foundations.Component.Preferences
             SpcfParamValidator.CheckIsNotNullOrBlankString(key, "key");
             SpcfParamValidator.CheckIsNotNull(valueList, "valueList");
 
-            // For a key that has a list, the items are appended to it and its value validators
-            // are kept. Otherwise the caller's list is stored directly, so later changes to that
-            // list change these preferences.
-            SpcfList<object> values = mValues.GetItem(key);
-            if (values != null)
+            // For a key that has a list, the items are appended to it one by one, as the single
+            // value overload does. Otherwise the caller's list is stored directly, so later
+            // changes to that list change these preferences.
+            if (mValues.GetItem(key) != null)
             {
                 int size = valueList.Size;
                 for (int i = 0; i < size; i++)
                 {
-                    values.Add(valueList.GetItem(i));
+                    Add(key, valueList.GetItem(i));
                 }
-                mSerializationMap.Add(key, true);
                 return;
             }
             mValues.Add(key, valueList);

@@ -251,9 +251,7 @@ namespace Intuit.Spc.Foundations.Component.Context
 
                 if (obj != null)
                 {
-                    // The cast goes through object because a generic T cannot be cast straight to
-                    // an interface the compiler cannot relate to it.
-                    ISpcfRemoteProxy proxy = (ISpcfRemoteProxy)(object)obj;
+                    ISpcfRemoteProxy proxy = (ISpcfRemoteProxy)obj;
                     proxy.Node = node;
                 }
             }

@@ -442,7 +442,7 @@ namespace Intuit.Spc.Foundations.Component.Preferences
             // A fresh list replaces the old one, so references obtained earlier from GetValueList
             // no longer see changes, and the key's value validators are reset.
             SpcfList<object> valueList = SpcfFactory.Instance.CreateArrayList<object>();
-            ((SpcfCollection<object>)valueList).Add(val);
+            valueList.Add(val);
             mValues.Add(key, valueList);
             mValueValidators.Add(key, SpcfArrayList<object>.CreateInstance<ISpcfPreferencesValueValidator>());
             // String values are marked false in the serialization map, matching Add(string,
@@ -466,19 +466,19 @@ namespace Intuit.Spc.Foundations.Component.Preferences
 
             // Value validators run first for every value of every key; object validators run only
             // after all value checks.
-            foreach (String key in (SpcfCollectionIterable<String>)mValues.KeyList)
+            foreach (String key in mValues.KeyList)
             {
                 SpcfList<object> valueList = mValues.GetItem(key);
                 if (valueList != null)
                 {
-                    foreach (Object val in (SpcfCollectionIterable<object>)valueList)
+                    foreach (Object val in valueList)
                     {
                         // Value validators are looked up per key, so keys loaded from a provider
                         // without validators are not checked.
                         SpcfList<ISpcfPreferencesValueValidator> valueValidatorList = mValueValidators.GetItem(key);
                         if (valueValidatorList != null)
                         {
-                            foreach (ISpcfPreferencesValueValidator validator in (SpcfCollectionIterable<ISpcfPreferencesValueValidator>)valueValidatorList)
+                            foreach (ISpcfPreferencesValueValidator validator in valueValidatorList)
                             {
                                 // Null entries in a validator list are skipped instead of being
                                 // treated as failures.
@@ -509,7 +509,7 @@ namespace Intuit.Spc.Foundations.Component.Preferences
 
             // Object validators receive the whole preferences object, so they can check rules
             // across keys.
-            foreach (ISpcfPreferencesValidator validator in (SpcfCollectionIterable<ISpcfPreferencesValidator>)mValidators)
+            foreach (ISpcfPreferencesValidator validator in mValidators)
             {
                 if (validator != null && !validator.IsValid(this))
                 {

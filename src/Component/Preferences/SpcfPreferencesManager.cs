@@ -545,7 +545,7 @@ namespace Intuit.Spc.Foundations.Component.Preferences
 			// Unlike the other lookups, this one asks the component factory for the object and
 			// does not throw when nothing is stored yet.
 			T prefs;
-			prefs = ((T) null);
+			prefs = null;
             // The id is used both as the component key and as the preferences id, so it must be
             // non-blank.
             SpcfParamValidator.CheckIsNotNullOrBlankString(preferencesID, "preferencesID");

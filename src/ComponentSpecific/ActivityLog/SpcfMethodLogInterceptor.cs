@@ -32,7 +32,7 @@ namespace Intuit.Spc.Foundations.ComponentSpecific.ActivityLog
                 // call.
                 try
                 {
-                    methodLog.Append("methodName=" + ((System.Object)methodInvocation.This).GetType().FullName + "." + methodInfo.Name);
+                    methodLog.Append("methodName=" + methodInvocation.This.GetType().FullName + "." + methodInfo.Name);
                     invocationMethodTimer.Start();
                 }
                 catch (Exception)
